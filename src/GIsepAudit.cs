@@ -2,6 +2,7 @@ using System;
 using System.CodeDom.Compiler;
 using System.Data;
 using System.Diagnostics;
+using System.Linq;
 using Telvovio.General;
 using Telvovio.General.GeneratedBy;
 using Telvovio.Isep.Interface;
@@ -60,7 +61,7 @@ namespace Telvovio.Isep.Server
 
       if (ServerContext.TestMinDbVersion(376, 6, 16, 378, 1, 3))
       {
-        Database.SQL.Execute("UPDATE vas.ispsreq SET " + upd.UpdateSet + " WHERE " + where.Where, upd.InParams);
+        Database.SQL.Execute("UPDATE vas.ispsreq SET " + upd.UpdateSet + " WHERE " + where.Where, upd.InParams.Concat(where.InParams).ToArray());
       }
     }
 

@@ -109,7 +109,7 @@ namespace Telvovio.Isep.Server
                     rodneCislo, datumNarozeni, narOkresTxt, narOkresKod, narMistoKod, narMistoTxt, narStatKod, narStatTxt, 
                     (GInt32)osoba.Obcanstvi.StatKodCSU, (GString)osoba.Obcanstvi.StatTxt, GInt16.Null, GDateTime.Null,
                     GString.Null, (GInt16)0, GInt32.Null, GString.Null, GString.Null, 
-                    GString.Null, GString.Null, GString.Null, GString.Null, GString.Null, GInt32.Null, GString.Null);
+                    GString.Null, GString.Null, GString.Null, GString.Null, GString.Null, GString.Null, GInt32.Null, GString.Null);
             }
             else if (rs.Osoba.Item is OsobaOpisTypeOsobaPravnicka)
             {
@@ -371,12 +371,12 @@ namespace Telvovio.Isep.Server
                 if (pKval.OdstavecParagrafuSpecified)
                     odstavec = (GInt16)pKval.OdstavecParagrafu;
 
-                // The fault form code defaults to 10. NBN maps to 20 and NED to 30, and any other
-                // form keeps 10.
+                // The fault form code defaults to 10. Neumysln maps to 20 and Kvalifikace to 30, and
+                // any other form keeps 10.
                 GInt16 typeZav = new GInt16(10);
-                if (pKval.FormaZavineni == KvalifikacePrestupkuTypeFormaZavineni.NBN)
+                if (pKval.FormaZavineni == KvalifikacePrestupkuTypeFormaZavineni.Neumysln)
                     typeZav = (GInt16)20;
-                if (pKval.FormaZavineni == KvalifikacePrestupkuTypeFormaZavineni.NED)
+                if (pKval.FormaZavineni == KvalifikacePrestupkuTypeFormaZavineni.Kvalifikace)
                     typeZav = (GInt16)30;
 
                 ds.Ispspar.AddIspsparRow(zpravaIsep, porOso, porOrg, poradiPar, (GString)pKval.ZakonPrestupku,
@@ -505,7 +505,7 @@ namespace Telvovio.Isep.Server
                 }
                 if (snk.Item is SankceTypeZabraniVeci)
                 {
-                    typSankce = new GInt16(60);
+                    typSankce = new GInt16(80);
                     SankceTypeZabraniVeci sankce = snk.Item as SankceTypeZabraniVeci;
                     if (sankce.AmnestieDatumSpecified == true && sankce.AmnestieDatum > GDateTime.MinValue)
                         amnestieDatum = (GDateTime)sankce.AmnestieDatum;

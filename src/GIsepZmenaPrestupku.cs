@@ -362,19 +362,19 @@ namespace Telvovio.Isep.Server
                 {
                     pom2.BodPismene = x.bod;
                 }
-                // Fault form: 10 maps to U and 20 to Z; every other value, including null, is sent
-                // as N.
+                // Fault form: 10 maps to Umysln and 20 to Neumysln; every other value, including
+                // null, is sent as Kvalifikace.
                 if (x.typ_zav == 10)
                 {
-                    pom2.FormaZavineni = KvalifikacePrestupkuTypeFormaZavineni.U;
+                    pom2.FormaZavineni = KvalifikacePrestupkuTypeFormaZavineni.Umysln;
                 }
                 else if (x.typ_zav == 20)
                 {
-                    pom2.FormaZavineni = KvalifikacePrestupkuTypeFormaZavineni.Z;
+                    pom2.FormaZavineni = KvalifikacePrestupkuTypeFormaZavineni.Neumysln;
                 }
                 else
                 {
-                    pom2.FormaZavineni = KvalifikacePrestupkuTypeFormaZavineni.N;
+                    pom2.FormaZavineni = KvalifikacePrestupkuTypeFormaZavineni.Kvalifikace;
                 }
                 seznamKvalifikaci[pocitadloS] = pom2;
                 pocitadloS++;
