@@ -50,7 +50,7 @@ namespace Telvovio.General
             GInsertUpdateBuilder ins = new GInsertUpdateBuilder();
             for (int i = 0; i < _Columns.Count; i++)
             {
-                if (includeNulls || !_Values[i].IsNull)
+                if (includeNulls || (_Values[i] != null && !_Values[i].IsNull))
                 {
                     ins.Add(_Columns[i], _Values[i]);
                 }

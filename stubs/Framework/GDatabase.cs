@@ -73,8 +73,9 @@ namespace Telvovio.Support.Database
                 {
                     foreach (IGDbType p in inParams ?? new IGDbType[0])
                     {
-                        NpgsqlParameter par = new NpgsqlParameter { Value = p.DbValue };
-                        if (p.IsNull)
+                        // A null reference binds as NULL of an unknown type.
+                        NpgsqlParameter par = new NpgsqlParameter { Value = p == null ? DBNull.Value : p.DbValue };
+                        if (p != null && p.IsNull)
                         {
                             par.NpgsqlDbType = p is GString ? NpgsqlDbType.Text : p is GInt16 ? NpgsqlDbType.Smallint : p is GInt32 ? NpgsqlDbType.Integer
                                 : p is GDecimal ? NpgsqlDbType.Numeric : p is GBoolean ? NpgsqlDbType.Boolean : NpgsqlDbType.Timestamp;
