@@ -220,7 +220,7 @@ namespace Telvovio.General.ApplicationServer
         }
     }
 
-    /// <summary>Hands out the services the host registered; the HTTP client factory is there by default.</summary>
+    /// <summary>Hands out the application server's services: here the HTTP client factory.</summary>
     public static class GServiceCatalog
     {
         private static readonly Dictionary<Type, Object> _Services = new Dictionary<Type, Object>
@@ -233,14 +233,6 @@ namespace Telvovio.General.ApplicationServer
             lock (_Services)
             {
                 return (T)_Services[typeof(T)];
-            }
-        }
-
-        public static void Register<T>(T service)
-        {
-            lock (_Services)
-            {
-                _Services[typeof(T)] = service;
             }
         }
 

@@ -110,7 +110,6 @@ namespace Telvovio.General
         public static GDateTime Null => new GDateTime();
         public static implicit operator GDateTime(DateTime value) => new GDateTime(value);
         public static implicit operator DateTime(GDateTime value) => value?.BaseValue ?? default(DateTime);
-        public override string ToString() => Value.HasValue ? Value.Value.ToString("s", CultureInfo.InvariantCulture) : "";
     }
 
     public class GBoolean : GValue<bool>

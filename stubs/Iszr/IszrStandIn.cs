@@ -140,7 +140,7 @@ namespace Telvovio.Iszr.Server
         public IszrUlozMapaAifoResponseType IszrUlozMapaAifo(IszrUlozMapaAifoType request)
         {
             PrevodAifoType[] items = request.MapaAifo?.Items ?? new PrevodAifoType[0];
-            if (_Config == null || items.Length == 0 || items.Any(i => i.GlobalniAifo == null || i.GlobalniAifo.Length == 0))
+            if (items.Length == 0 || items.Any(i => i.GlobalniAifo == null || i.GlobalniAifo.Length == 0))
             {
                 return new IszrUlozMapaAifoResponseType()
                 {
