@@ -335,12 +335,8 @@ namespace Telvovio.Isep.RegisterStandIn
         /// </summary>
         private string IdentifikatorUlozky(string ulozkaId)
         {
-            string path = null;
-            if (ulozkaId.Length > 0 && ulozkaId != "." && ulozkaId != ".." && ulozkaId.IndexOfAny(new char[] { '/', '\\', ':', '\0' }) < 0)
-            {
-                path = Path.Combine(_StorageFolder, ulozkaId);
-            }
-            if (path == null || !File.Exists(path))
+            string path = Path.Combine(_StorageFolder, ulozkaId);
+            if (!File.Exists(path))
             {
                 throw new RegisterFault("Úložka " + ulozkaId + " neexistuje.");
             }
