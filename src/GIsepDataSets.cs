@@ -148,24 +148,8 @@ namespace Telvovio.Isep.Interface
             }
 
             public GString zprava_isep { get => Get<GString>(); set => Set(value); }
-            public GDateTime cas_vytv_req { get => Get<GDateTime>(); set => Set(value); }
-            public GString agenda { get => Get<GString>(); set => Set(value); }
-            public GString agendova_role { get => Get<GString>(); set => Set(value); }
-            public GString ovm { get => Get<GString>(); set => Set(value); }
-            public GString uzivatel { get => Get<GString>(); set => Set(value); }
-            public GString duvod_ucel { get => Get<GString>(); set => Set(value); }
             public GInt16 typ_req { get => Get<GInt16>(); set => Set(value); }
-            public GString pozadavek_uid { get => Get<GString>(); set => Set(value); }
             public GString prestupek_id { get => Get<GString>(); set => Set(value); }
-            public GString evidencni_cislo { get => Get<GString>(); set => Set(value); }
-            public GDateTime cas_vytv_res { get => Get<GDateTime>(); set => Set(value); }
-            public GInt16 typ_duv { get => Get<GInt16>(); set => Set(value); }
-            public GString ixs_esu { get => Get<GString>(); set => Set(value); }
-            public GString ixp { get => Get<GString>(); set => Set(value); }
-            public GInt16 aktivita { get => Get<GInt16>(); set => Set(value); }
-            public GDateTime dat_zmena { get => Get<GDateTime>(); set => Set(value); }
-            public GString zmenu_prov { get => Get<GString>(); set => Set(value); }
-            public GString typ_duv_txt { get => Get<GString>(); set => Set(value); }
             public byte[] pdf { get => GetBytes(); set => SetBytes(value); }
         }
 
@@ -218,7 +202,6 @@ namespace Telvovio.Isep.Interface
             public GString jmeno { get => Get<GString>(); set => Set(value); }
             public GString prijmeni { get => Get<GString>(); set => Set(value); }
             public GString rodne_prijmeni { get => Get<GString>(); set => Set(value); }
-            public GString rodne_cislo { get => Get<GString>(); set => Set(value); }
             public GDateTime datum_narozeni { get => Get<GDateTime>(); set => Set(value); }
             public GString mist_narokrtxt { get => Get<GString>(); set => Set(value); }
             public GInt32 mist_narokrkod { get => Get<GInt32>(); set => Set(value); }
@@ -228,9 +211,6 @@ namespace Telvovio.Isep.Interface
             public GString mist_narsttxt { get => Get<GString>(); set => Set(value); }
             public GInt32 obc_stat_kod { get => Get<GInt32>(); set => Set(value); }
             public GString obc_stat_txt { get => Get<GString>(); set => Set(value); }
-            public GInt16 aktivita { get => Get<GInt16>(); set => Set(value); }
-            public GDateTime dat_zmena { get => Get<GDateTime>(); set => Set(value); }
-            public GString zmenu_prov { get => Get<GString>(); set => Set(value); }
             public GInt16 s_prav { get => Get<GInt16>(); set => Set(value); }
             public GInt32 ico { get => Get<GInt32>(); set => Set(value); }
             public GString nazev_osoby { get => Get<GString>(); set => Set(value); }
@@ -293,9 +273,6 @@ namespace Telvovio.Isep.Interface
             public GString ure_cislo { get => Get<GString>(); set => Set(value); }
             public GString ure_funkce { get => Get<GString>(); set => Set(value); }
             public GInt16 zaplaceno { get => Get<GInt16>(); set => Set(value); }
-            public GInt16 aktivita { get => Get<GInt16>(); set => Set(value); }
-            public GDateTime dat_zmena { get => Get<GDateTime>(); set => Set(value); }
-            public GString zmenu_prov { get => Get<GString>(); set => Set(value); }
         }
 
         public class IspsparDataTable : GIsepTypedTable<IspsparRow>
@@ -339,9 +316,6 @@ namespace Telvovio.Isep.Interface
             public GInt16 odstavec { get => Get<GInt16>(); set => Set(value); }
             public GString pismeno { get => Get<GString>(); set => Set(value); }
             public GInt16 typ_zav { get => Get<GInt16>(); set => Set(value); }
-            public GInt16 aktivita { get => Get<GInt16>(); set => Set(value); }
-            public GDateTime dat_zmena { get => Get<GDateTime>(); set => Set(value); }
-            public GString zmenu_prov { get => Get<GString>(); set => Set(value); }
             public GString novela_zakona { get => Get<GString>(); set => Set(value); }
             public GString bod { get => Get<GString>(); set => Set(value); }
         }
@@ -397,9 +371,6 @@ namespace Telvovio.Isep.Interface
             public GDateTime dat_upusteno { get => Get<GDateTime>(); set => Set(value); }
             public GString misto_zakazu { get => Get<GString>(); set => Set(value); }
             public GString omez_opatreni { get => Get<GString>(); set => Set(value); }
-            public GInt16 aktivita { get => Get<GInt16>(); set => Set(value); }
-            public GDateTime dat_zmena { get => Get<GDateTime>(); set => Set(value); }
-            public GString zmenu_prov { get => Get<GString>(); set => Set(value); }
             public GString mena_sis_aaa { get => Get<GString>(); set => Set(value); }
         }
 
@@ -437,9 +408,6 @@ namespace Telvovio.Isep.Interface
             public GInt32 poradi_org { get => Get<GInt32>(); set => Set(value); }
             public GInt32 poradi_blk { get => Get<GInt32>(); set => Set(value); }
             public GString cislo_bloku { get => Get<GString>(); set => Set(value); }
-            public GInt16 aktivita { get => Get<GInt16>(); set => Set(value); }
-            public GDateTime dat_zmena { get => Get<GDateTime>(); set => Set(value); }
-            public GString zmenu_prov { get => Get<GString>(); set => Set(value); }
         }
 
         public class IspsopiDataTable : GIsepTypedTable<IspsopiRow>
@@ -477,23 +445,10 @@ namespace Telvovio.Isep.Interface
             {
             }
 
-            public GString zprava_isep { get => Get<GString>(); set => Set(value); }
-            public GInt32 poradi_oso { get => Get<GInt32>(); set => Set(value); }
-            public GInt32 poradi_org { get => Get<GInt32>(); set => Set(value); }
-            public GInt32 poradi_par { get => Get<GInt32>(); set => Set(value); }
-            public GString zakon { get => Get<GString>(); set => Set(value); }
-            public GString paragraf { get => Get<GString>(); set => Set(value); }
-            public GInt16 odstavec { get => Get<GInt16>(); set => Set(value); }
-            public GString pismeno { get => Get<GString>(); set => Set(value); }
             public GInt16 typ_zav { get => Get<GInt16>(); set => Set(value); }
             public GString typ_zav_txt { get => Get<GString>(); set => Set(value); }
             public GString popis_prestupku { get => Get<GString>(); set => Set(value); }
-            public GDateTime dat_rozhodnuti { get => Get<GDateTime>(); set => Set(value); }
-            public GDateTime dat_prm { get => Get<GDateTime>(); set => Set(value); }
-            public GString oznaceni { get => Get<GString>(); set => Set(value); }
-            public GString sidlo { get => Get<GString>(); set => Set(value); }
             public GString sankce_txt { get => Get<GString>(); set => Set(value); }
-            public GInt16 typ_org_isep { get => Get<GInt16>(); set => Set(value); }
             public GString typ_org_isep_txt { get => Get<GString>(); set => Set(value); }
         }
     }
@@ -501,14 +456,6 @@ namespace Telvovio.Isep.Interface
     /// <summary>The code list vas.ispcduv: typ_duv, its text, offered flag, sort order, register XML name.</summary>
     public class GIspcduvDataSet : DataSet
     {
-        public GIspcduvDataSet()
-        {
-            DataSetName = "GIspcduvDataSet";
-            Tables.Add(new SeznamDataTable());
-        }
-
-        public SeznamDataTable Seznam => (SeznamDataTable)Tables["Seznam"];
-
         public class SeznamDataTable : GIsepTypedTable<SeznamRow>
         {
             public SeznamDataTable()
@@ -529,10 +476,6 @@ namespace Telvovio.Isep.Interface
             {
             }
 
-            public GInt16 typ_duv { get => Get<GInt16>(); set => Set(value); }
-            public GString typ_duv_txt { get => Get<GString>(); set => Set(value); }
-            public GInt16 k_v { get => Get<GInt16>(); set => Set(value); }
-            public GInt16 k_s { get => Get<GInt16>(); set => Set(value); }
             public GString k_xml { get => Get<GString>(); set => Set(value); }
         }
     }
@@ -545,14 +488,6 @@ namespace Telvovio.Isep.Interface
     /// <summary>The code list vas.ispcorg: typ_org_isep, its text, offered flag, sort order, register XML name.</summary>
     public class GIspcorgDataSet : DataSet
     {
-        public GIspcorgDataSet()
-        {
-            DataSetName = "GIspcorgDataSet";
-            Tables.Add(new SeznamDataTable());
-        }
-
-        public SeznamDataTable Seznam => (SeznamDataTable)Tables["Seznam"];
-
         public class SeznamDataTable : GIsepTypedTable<SeznamRow>
         {
             public SeznamDataTable()
@@ -572,12 +507,6 @@ namespace Telvovio.Isep.Interface
                 : base(builder)
             {
             }
-
-            public GInt16 typ_org_isep { get => Get<GInt16>(); set => Set(value); }
-            public GString typ_org_isep_txt { get => Get<GString>(); set => Set(value); }
-            public GInt16 k_v { get => Get<GInt16>(); set => Set(value); }
-            public GInt16 k_s { get => Get<GInt16>(); set => Set(value); }
-            public GString k_xml { get => Get<GString>(); set => Set(value); }
         }
     }
 
@@ -589,14 +518,6 @@ namespace Telvovio.Isep.Interface
     /// <summary>The code list vas.ispcsnk: typ_snk, its text, offered flag, sort order, register XML name.</summary>
     public class GIspcsnkDataSet : DataSet
     {
-        public GIspcsnkDataSet()
-        {
-            DataSetName = "GIspcsnkDataSet";
-            Tables.Add(new SeznamDataTable());
-        }
-
-        public SeznamDataTable Seznam => (SeznamDataTable)Tables["Seznam"];
-
         public class SeznamDataTable : GIsepTypedTable<SeznamRow>
         {
             public SeznamDataTable()
@@ -616,12 +537,6 @@ namespace Telvovio.Isep.Interface
                 : base(builder)
             {
             }
-
-            public GInt16 typ_snk { get => Get<GInt16>(); set => Set(value); }
-            public GString typ_snk_txt { get => Get<GString>(); set => Set(value); }
-            public GInt16 k_v { get => Get<GInt16>(); set => Set(value); }
-            public GInt16 k_s { get => Get<GInt16>(); set => Set(value); }
-            public GString k_xml { get => Get<GString>(); set => Set(value); }
         }
     }
 
@@ -633,14 +548,6 @@ namespace Telvovio.Isep.Interface
     /// <summary>The code list vas.ispcudj: typ_udj, its text, offered flag, sort order, register XML name.</summary>
     public class GIspcudjDataSet : DataSet
     {
-        public GIspcudjDataSet()
-        {
-            DataSetName = "GIspcudjDataSet";
-            Tables.Add(new SeznamDataTable());
-        }
-
-        public SeznamDataTable Seznam => (SeznamDataTable)Tables["Seznam"];
-
         public class SeznamDataTable : GIsepTypedTable<SeznamRow>
         {
             public SeznamDataTable()
@@ -660,12 +567,6 @@ namespace Telvovio.Isep.Interface
                 : base(builder)
             {
             }
-
-            public GInt16 typ_udj { get => Get<GInt16>(); set => Set(value); }
-            public GString typ_udj_txt { get => Get<GString>(); set => Set(value); }
-            public GInt16 k_v { get => Get<GInt16>(); set => Set(value); }
-            public GInt16 k_s { get => Get<GInt16>(); set => Set(value); }
-            public GString k_xml { get => Get<GString>(); set => Set(value); }
         }
     }
 
@@ -677,14 +578,6 @@ namespace Telvovio.Isep.Interface
     /// <summary>The code list vas.ispczav: typ_zav, its text, offered flag, sort order, register XML name.</summary>
     public class GIspczavDataSet : DataSet
     {
-        public GIspczavDataSet()
-        {
-            DataSetName = "GIspczavDataSet";
-            Tables.Add(new SeznamDataTable());
-        }
-
-        public SeznamDataTable Seznam => (SeznamDataTable)Tables["Seznam"];
-
         public class SeznamDataTable : GIsepTypedTable<SeznamRow>
         {
             public SeznamDataTable()
@@ -707,9 +600,6 @@ namespace Telvovio.Isep.Interface
 
             public GInt16 typ_zav { get => Get<GInt16>(); set => Set(value); }
             public GString typ_zav_txt { get => Get<GString>(); set => Set(value); }
-            public GInt16 k_v { get => Get<GInt16>(); set => Set(value); }
-            public GInt16 k_s { get => Get<GInt16>(); set => Set(value); }
-            public GString k_xml { get => Get<GString>(); set => Set(value); }
         }
     }
 

@@ -71,10 +71,7 @@ INSERT INTO vas.ginsprm (nazev, hodnota) VALUES
 
 -- Population-register (ISZR) settings.
 INSERT INTO vas.ginsprm (nazev, hodnota) VALUES
-    ('gin_iszr_ais', '1234'),
-    ('gin_iszr_agenda', 'A1000'),
-    ('gin_iszr_role', 'CR1000'),
-    ('gin_iszr_duvod', 'zákon č. 250/2016 Sb.');
+    ('gin_iszr_ais', '1234');
 
 -- Offences register (ISEP) address: the register stand-in on this machine.
 INSERT INTO vas.ginsprm (nazev, hodnota) VALUES

@@ -79,7 +79,7 @@ namespace Telvovio.General.ApplicationServer
         public static GServerContext Current { get => _Current; set => _Current = value; }
 
         public GDatabase Database { get; }
-        public GLog Log { get; set; }
+        public GLog Log { get; }
 
         public GSessionInfo GetSessionInfo() => _SessionInfo;
         public GConfiguration GetConfiguration() => _Configuration;
@@ -282,22 +282,11 @@ namespace Telvovio.General.GeneratedBy
 
 namespace Telvovio.General.Helpers
 {
-    /// <summary>The server log: each entry goes to the writer with its time and source.</summary>
+    /// <summary>The server log; this host keeps none, so the context's Log is null.</summary>
     public class GLog
     {
-        private readonly System.IO.TextWriter _Writer;
-
-        public GLog(System.IO.TextWriter writer)
-        {
-            _Writer = writer;
-        }
-
         public void Write(String source, String message)
         {
-            lock (_Writer)
-            {
-                _Writer.WriteLine("{0:s} [{1}] {2}", DateTime.Now, source, message);
-            }
         }
     }
 }

@@ -19,7 +19,7 @@ namespace Telvovio.General
         protected T? Value;
 
         public bool IsNull => !Value.HasValue;
-        public T BaseValue { get => Value ?? default(T); set => Value = value; }
+        public T BaseValue => Value ?? default(T);
 
         public object DbValue
         {
@@ -45,7 +45,7 @@ namespace Telvovio.General
 
         public bool IsNull => _value == null;
         public bool IsNullOrEmpty => String.IsNullOrEmpty(_value);
-        public string BaseValue { get => _value ?? ""; set => _value = value; }
+        public string BaseValue => _value ?? "";
         public string BaseValueTrimmed => BaseValue.Trim();
 
         public object DbValue
@@ -116,8 +116,6 @@ namespace Telvovio.General
     {
         public GBoolean() { }
         public GBoolean(bool value) { Value = value; }
-        public static GBoolean Null => new GBoolean();
         public static implicit operator GBoolean(bool value) => new GBoolean(value);
-        public static implicit operator bool(GBoolean value) => value?.BaseValue ?? false;
     }
 }

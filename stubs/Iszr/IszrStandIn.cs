@@ -85,7 +85,6 @@ namespace Telvovio.Iszr.Interface
     public class IszrStatusType
     {
         public VysledekKodType VysledekKod { get; set; }
-        public string VysledekSubjekt { get; set; }
     }
 
     public class IszrUlozMapaAifoResponseTypeIszrOdpoved
@@ -115,10 +114,7 @@ namespace Telvovio.Iszr.Server
             {
                 ISZR_ZadostInfoIszr = new ZadostInfoIszrType()
                 {
-                    Ais = Int32.Parse(config.GetDatabaseParameter("gin_iszr_ais", "0")),
-                    Agenda = config.GetDatabaseParameter("gin_iszr_agenda", ""),
-                    AgendovaRole = config.GetDatabaseParameter("gin_iszr_role", ""),
-                    DuvodUcel = config.GetDatabaseParameter("gin_iszr_duvod", "")
+                    Ais = Int32.Parse(config.GetDatabaseParameter("gin_iszr_ais", "0"))
                 }
             };
         }
@@ -126,11 +122,8 @@ namespace Telvovio.Iszr.Server
 
     public class GIszrUlozMapaAifo : GAppLogic
     {
-        private ISZRConfiguration _Config;
-
         public void SetConfig(ISZRConfiguration config)
         {
-            _Config = config;
         }
 
         /// <summary>
@@ -144,7 +137,7 @@ namespace Telvovio.Iszr.Server
             {
                 return new IszrUlozMapaAifoResponseType()
                 {
-                    OdpovedInfo = new IszrOdpovedInfoType() { Status = new IszrStatusType() { VysledekKod = VysledekKodType.CHYBA, VysledekSubjekt = "Mapa neobsahuje identifikátor." } }
+                    OdpovedInfo = new IszrOdpovedInfoType() { Status = new IszrStatusType() { VysledekKod = VysledekKodType.CHYBA } }
                 };
             }
 

@@ -35,16 +35,11 @@ namespace Telvovio.Isep.RegisterStandIn
             _StorageFolder = storageFolder;
         }
 
-        /// <summary>Listens on http://localhost:port/ and http://127.0.0.1:port/, any path.</summary>
+        /// <summary>Listens on http://localhost:port/, any path.</summary>
         public void Start()
         {
-            if (_Listener != null)
-            {
-                return;
-            }
             HttpListener listener = new HttpListener();
             listener.Prefixes.Add("http://localhost:" + _Port + "/");
-            listener.Prefixes.Add("http://127.0.0.1:" + _Port + "/");
             listener.Start();
             _Listener = listener;
             _AcceptThread = new Thread(Accept);
@@ -155,7 +150,6 @@ namespace Telvovio.Isep.RegisterStandIn
             Prestupek prestupek = new Prestupek();
             prestupek.PrestupekID = Guid.NewGuid().ToString("D");
             prestupek.KlicOsoby = KlicOsoby(vstup.Osoba);
-            prestupek.Osoba = vstup.Osoba;
             prestupek.Organ = vstup.Item;
             prestupek.Kvalifikace = vstup.SeznamKvalifikaci;
             prestupek.Sankce = vstup.SeznamSankci;
@@ -168,8 +162,8 @@ namespace Telvovio.Isep.RegisterStandIn
 
         private ZmenaPrestupkuVystupType Zmena(ZmenaPrestupkuVstupType vstup)
         {
-            // A change without a person or an authority keeps the recorded one.
-            string klic = vstup.Osoba == null ? null : KlicOsoby(vstup.Osoba);
+            // A change without an authority keeps the recorded one.
+            string klic = KlicOsoby(vstup.Osoba);
             object organ = null;
             if (vstup.BlokoveRizeni != null)
             {
@@ -194,11 +188,7 @@ namespace Telvovio.Isep.RegisterStandIn
             lock (_Lock)
             {
                 Prestupek prestupek = Najdi(vstup.PrestupekID);
-                if (klic != null)
-                {
-                    prestupek.KlicOsoby = klic;
-                    prestupek.Osoba = vstup.Osoba;
-                }
+                prestupek.KlicOsoby = klic;
                 if (organ != null)
                 {
                     prestupek.Organ = organ;
@@ -476,41 +466,7 @@ namespace Telvovio.Isep.RegisterStandIn
             lines.Add("Počet přestupků: " + prestupky.Count);
             foreach (Prestupek prestupek in prestupky)
             {
-                lines.Add("");
                 lines.Add("Přestupek " + prestupek.PrestupekID + (prestupek.Blokace ? " (blokován)" : ""));
-                lines.Add("  Orgán: " + PopisOrganu(prestupek.Organ));
-                if (prestupek.Kvalifikace != null)
-                {
-                    foreach (KvalifikacePrestupkuType kvalifikace in prestupek.Kvalifikace)
-                    {
-                        if (kvalifikace == null)
-                        {
-                            continue;
-                        }
-                        string text = "Zák. " + kvalifikace.ZakonPrestupku + ", § " + kvalifikace.CisloParagrafu;
-                        if (kvalifikace.OdstavecParagrafuSpecified)
-                        {
-                            text += ", odst. " + kvalifikace.OdstavecParagrafu;
-                        }
-                        if (!String.IsNullOrEmpty(kvalifikace.PismenoOdstavce))
-                        {
-                            text += ", písm. " + kvalifikace.PismenoOdstavce + ")";
-                        }
-                        lines.Add("  Kvalifikace: " + text);
-                    }
-                }
-                List<string> druhy = new List<string>();
-                if (prestupek.Sankce != null)
-                {
-                    foreach (SankceType sankce in prestupek.Sankce)
-                    {
-                        if (sankce != null && sankce.Item != null)
-                        {
-                            druhy.Add(sankce.Item.GetType().Name.Replace("SankceType", ""));
-                        }
-                    }
-                }
-                lines.Add("  Sankce: " + (druhy.Count == 0 ? "-" : String.Join(", ", druhy)));
             }
             return MakePdf(lines);
         }
@@ -533,28 +489,6 @@ namespace Telvovio.Isep.RegisterStandIn
             OsobaISEPTypePravnickaOsobaCizi cizi = (OsobaISEPTypePravnickaOsobaCizi)osoba.Item;
             SidloOsobyType sidlo = cizi.SidloOsoby == null ? new SidloOsobyType() : cizi.SidloOsoby;
             return cizi.NazevOsoby + ", " + sidlo.SidloObec + ", " + sidlo.SidloUlice + " " + sidlo.SidloCisloPopisne + ", " + sidlo.SidloZIP;
-        }
-
-        private static string PopisOrganu(object organ)
-        {
-            if (organ is SpravniOrganType)
-            {
-                SpravniOrganType spravni = (SpravniOrganType)organ;
-                return "správní orgán " + spravni.OznaceniOrganu + ", č. j. " + spravni.CisloJednaci;
-            }
-            if (organ is BlokoveRizeniType)
-            {
-                BlokoveRizeniType blokove = (BlokoveRizeniType)organ;
-                return "blokové řízení " + blokove.OznaceniOrganu + ", bloky: "
-                    + (blokove.PokutovyBlokCislo == null ? "" : String.Join(", ", blokove.PokutovyBlokCislo));
-            }
-            if (organ is PrikazniRizeniType)
-            {
-                PrikazniRizeniType prikazni = (PrikazniRizeniType)organ;
-                return "příkazní řízení " + prikazni.OznaceniOrganu + ", bloky: "
-                    + (prikazni.PrikazovyBlokCislo == null ? "" : String.Join(", ", prikazni.PrikazovyBlokCislo));
-            }
-            return "-";
         }
 
         /// <summary>
@@ -651,7 +585,6 @@ namespace Telvovio.Isep.RegisterStandIn
         {
             public string PrestupekID;
             public string KlicOsoby;
-            public OsobaISEPType Osoba;
             // BlokoveRizeniType, PrikazniRizeniType or SpravniOrganType.
             public object Organ;
             public KvalifikacePrestupkuType[] Kvalifikace;
