@@ -433,13 +433,13 @@ namespace Telvovio.Isep.Server
             }
 
             // Either fault node raises the error, but only after the response audit row has been
-            // written, so faults are recorded too. The fault string is kept in WS_SoapError for
-            // the caller.
+            // written, so faults are recorded too. The fault string, or the fault code when it has
+            // none, is kept in WS_SoapError for the caller.
             if (faultCodeNode != null || faultStringNode != null)
             {
                 Log(String.Format("SOAP: ERROR: {0}\r\n{1}", faultCodeNode == null ? "null" : faultCodeNode.InnerText, faultStringNode == null ? "null" : faultStringNode.InnerText));
-                ISEPConfig.WS_SoapError = faultStringNode.InnerText;
-                throw new GIsepSOAPException(faultStringNode.InnerText);
+                ISEPConfig.WS_SoapError = (faultStringNode ?? faultCodeNode).InnerText;
+                throw new GIsepSOAPException(ISEPConfig.WS_SoapError);
             }
 
             return response;

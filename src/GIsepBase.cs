@@ -233,6 +233,7 @@ namespace Telvovio.Isep.Server
 				args.Add("jmeno", row.jmeno);
 				args.Add("prijmeni", row.prijmeni);
 				args.Add("rodne_prijmeni", row.rodne_prijmeni);
+				args.Add("rodne_cislo", row.rodne_cislo);
 				args.Add("datum_narozeni", row.datum_narozeni);
 				args.Add("mist_narokrtxt", row.mist_narokrtxt);
 				args.Add("mist_narokrkod", row.mist_narokrkod);

@@ -202,6 +202,7 @@ namespace Telvovio.Isep.Interface
             public GString jmeno { get => Get<GString>(); set => Set(value); }
             public GString prijmeni { get => Get<GString>(); set => Set(value); }
             public GString rodne_prijmeni { get => Get<GString>(); set => Set(value); }
+            public GString rodne_cislo { get => Get<GString>(); set => Set(value); }
             public GDateTime datum_narozeni { get => Get<GDateTime>(); set => Set(value); }
             public GString mist_narokrtxt { get => Get<GString>(); set => Set(value); }
             public GInt32 mist_narokrkod { get => Get<GInt32>(); set => Set(value); }

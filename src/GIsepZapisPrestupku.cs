@@ -93,8 +93,7 @@ namespace Telvovio.Isep.Server
             
             IszrUlozMapaAifoType zadostAIFO = odpovedAIFO;
             // Stays GString.Null unless the register answers OK with a non-null reply and data
-            // response; in that case the person is sent with whatever ToString of a null GString
-            // yields.
+            // response; without a storage id the write stops before anything is sent.
             GString ulozkaId = GString.Null;
             IszrUlozMapaAifoResponseType iszrOdpovedIszr = iszrUlozMapu.IszrUlozMapaAifo(zadostAIFO);
             // Only the status code and the two reply levels are checked; Ulozka itself is read
@@ -102,6 +101,10 @@ namespace Telvovio.Isep.Server
             if (iszrOdpovedIszr.OdpovedInfo.Status.VysledekKod == VysledekKodType.OK && iszrOdpovedIszr.IszrOdpoved != null && iszrOdpovedIszr.IszrOdpoved.IszrUlozMapaAifoDataResponse != null)
             {
                 ulozkaId = iszrOdpovedIszr.IszrOdpoved.IszrUlozMapaAifoDataResponse.Ulozka.UlozkaId;
+            }
+            if (ulozkaId == GString.Null)
+            {
+                throw new GNonFatalException(25600015, 25600016, new object[0]);
             }
              
             // The person is identified to the offence register by the storage id returned from the
@@ -144,9 +147,8 @@ namespace Telvovio.Isep.Server
                 GInt32.Null, GString.Null, GInt16.Null, GDateTime.Null, GString.Null, 0, GInt32.Null, GString.Null, GString.Null, GString.Null, GString.Null, GString.Null, GString.Null, GString.Null, GString.Null, GInt32.Null, GString.Null);
                 dbUloz.UlozDataSet(ds, odpoved.OdpovedInfo.ZpravaID, true);
             }
-            // Reads the message id even when the reply was null, so a null reply ends in
-            // NullReferenceException rather than a null return.
-            return odpoved.OdpovedInfo.ZpravaID;
+            // A null reply gives a null message id.
+            return odpoved?.OdpovedInfo.ZpravaID;
         }
         /// <summary>
         /// Podklady pro přestupek osoby - příjem právnické osoby
@@ -192,7 +194,7 @@ namespace Telvovio.Isep.Server
                 GInt32.Null, GString.Null, GInt16.Null, GDateTime.Null, GString.Null, 1, ico, GString.Null, GString.Null, GString.Null, GString.Null, GString.Null, GString.Null, GString.Null, GString.Null, GInt32.Null, GString.Null);
                 dbUloz.UlozDataSet(ds, odpoved.OdpovedInfo.ZpravaID, true);
             }
-            return odpoved.OdpovedInfo.ZpravaID;                    
+            return odpoved?.OdpovedInfo.ZpravaID;                    
         }
         /// <summary>
         /// Podklady pro přestupek cizince. Příjem fyzické osoby narozené v zahraničí.
@@ -258,7 +260,7 @@ namespace Telvovio.Isep.Server
                 dbUloz.UlozDataSet(ds, odpoved.OdpovedInfo.ZpravaID, true);
             }
 
-            return odpoved.OdpovedInfo.ZpravaID;
+            return odpoved?.OdpovedInfo.ZpravaID;
         }
         /// <summary>
         /// Podklady pro přestupek cizince. Příjem fyzické osoby včetně místa narození v ČR nebo v zahraničí.
@@ -330,7 +332,7 @@ namespace Telvovio.Isep.Server
                 dbUloz.UlozDataSet(ds, odpoved.OdpovedInfo.ZpravaID, true);
             }
 
-            return odpoved.OdpovedInfo.ZpravaID;
+            return odpoved?.OdpovedInfo.ZpravaID;
         }
         /// <summary>
         /// Podklady pro přestupek cizí právnické osoby.
@@ -390,7 +392,7 @@ namespace Telvovio.Isep.Server
                 dbUloz.UlozDataSet(ds, odpoved.OdpovedInfo.ZpravaID, true);
             }
 
-            return odpoved.OdpovedInfo.ZpravaID;
+            return odpoved?.OdpovedInfo.ZpravaID;
         }
 
         /// <summary>

@@ -99,8 +99,9 @@ namespace Telvovio.Isep.Server
                 }
                 // The offender is identified to the register by the storage ID returned from the
                 // mapping call, not by the identifier itself. When the call does not return OK, or
-                // returns no data, ulozkaId stays GString.Null and that value is converted to text
-                // and sent as is.
+                // returns no data, ulozkaId stays GString.Null and the change stops unsent.
+                if (ulozkaId == GString.Null)
+                    throw new GNonFatalException(25600024, 25600016);
                 osoba.Item = ((GString)ulozkaId).ToString();
             }
             //fyzicka osoba
@@ -166,7 +167,7 @@ namespace Telvovio.Isep.Server
                 zp.UlozDataSet(ds, result2.OdpovedInfo.ZpravaID, true);
             }
             // The returned message ID is the key under which the dataset was just stored.
-            return result2.OdpovedInfo.ZpravaID;
+            return result2?.OdpovedInfo.ZpravaID;
         }
 
         #endregion
@@ -226,7 +227,7 @@ namespace Telvovio.Isep.Server
                 zp.UlozDataSet(ds, result2.OdpovedInfo.ZpravaID, true);
             }
 
-            return result2.OdpovedInfo.ZpravaID;
+            return result2?.OdpovedInfo.ZpravaID;
         }
 
         #endregion

@@ -36,6 +36,8 @@ namespace Telvovio.Isep.Server
                , null
                 );
             
+            returnData = ApplyClientFilter<FilterIspcorg, GIspcorgDataSet.SeznamDataTable>(returnData, filters);
+
             return returnData;
         }
 

@@ -36,6 +36,8 @@ namespace Telvovio.Isep.Server
                , null
                 );
             
+            returnData = ApplyClientFilter<FilterIspcudj, GIspcudjDataSet.SeznamDataTable>(returnData, filters);
+
             return returnData;
         }
 

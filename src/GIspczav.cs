@@ -36,6 +36,8 @@ namespace Telvovio.Isep.Server
                , null
                 );
 
+            returnData = ApplyClientFilter<FilterIspczav, GIspczavDataSet.SeznamDataTable>(returnData, filters);
+
             return returnData;
         }
 

@@ -280,9 +280,11 @@ namespace Telvovio.Isep.Server
 			GString aifoZaznam = GString.Null;
 			
 			// When the map store does not return OK or has no response body, aifoZaznam stays
-			// GString.Null and the extract request is still sent with that empty person item.
+			// GString.Null and the extract is not asked for.
 			if (iszrResult.OdpovedInfo.Status.VysledekKod == VysledekKodType.OK && iszrResult.IszrOdpoved != null && iszrResult.IszrOdpoved.IszrUlozMapaAifoDataResponse != null)
 				aifoZaznam = iszrResult.IszrOdpoved.IszrUlozMapaAifoDataResponse.Ulozka.UlozkaId;
+			if (aifoZaznam == GString.Null)
+				throw new GNonFatalException(25600023, 25600016);
 
 			var serverContext = ServerContext.GetSessionInfo();
 

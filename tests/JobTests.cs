@@ -94,6 +94,11 @@ namespace Telvovio.Isep.Tests
             GString ciziPo = _Host.NewZapis.ZapisPrestupkuCiziPravnickeOsoby("Acme GmbH", "Berlin", "Allee", "5", "10115", 276,
                 IsepHost.Offence(10, new[] { "B-5" }, new short[] { 10 }, new short[] { 20 }), "IXP1", ixsEsu);
             Assert.Equal("Acme GmbH", _Host.Scalar("SELECT nazev_osoby FROM vas.ispsoso WHERE zprava_isep = @p0", ciziPo.BaseValue));
+
+            String bezMapy = _Host.NewEntity();
+            _Host.Sql("UPDATE vas.szrvrob SET aifo = '' WHERE ixs_esu = @p0", bezMapy);
+            Assert.Throws<GNonFatalException>(() => _Host.Zapis(bezMapy));
+            Assert.Equal(0L, _Host.Scalar("SELECT count(*) FROM vas.ispsreq WHERE ixs_esu = @p0", bezMapy));
         }
 
         [Fact]
@@ -112,6 +117,8 @@ namespace Telvovio.Isep.Tests
             GIsepDataSetDataSet opisDs = _Host.NewOpis.OpisPrestupku(ixsEsu, "SZ/6", "IXP1", false);
             Assert.Equal(90, opisDs.Ispsorg.Single().typ_org_isep.BaseValue);
             Assert.Equal("P-7", opisDs.Ispsblk.Single().cislo_bloku.BaseValue);
+            _Host.Sql("UPDATE vas.szrvrob SET aifo = '' WHERE ixs_esu = @p0", ixsEsu);
+            Assert.Throws<GNonFatalException>(() => _Host.NewZmena.ZmenaPrestupku(ixsEsu, "IXP1", prestupekId, ds, DuvodZmenyType.ZASTAVENI));
 
             String prijmeni = "Horvat" + prestupekId.GetHashCode();
             String cizinecId = _Host.PrestupekId(_Host.NewZapis.ZapisPrestupkuCizinec("Ivan", prijmeni, new DateTime(1970, 7, 8), 191, "Chorvatsko", "Split", 191, "Chorvatsko",
@@ -179,6 +186,10 @@ namespace Telvovio.Isep.Tests
             Assert.Equal(_Host.PrestupekId(zprava), ds.Ispsreq[0].prestupek_id.BaseValue);
             Assert.Equal(new[] { 1, 1, 2, 1, 2 }, new[] { ds.Ispsoso.Count, ds.Ispsorg.Count, ds.Ispsblk.Count, ds.Ispspar.Count, ds.Ispssnk.Count });
             Assert.Equal("CZK", ds.Ispssnk[0].mena_sis_aaa.BaseValue);
+
+            ds.Ispsoso[0].rodne_cislo = "800101/1234";
+            ((IGIsepOpisPrestupkuDb)new GIsepZapisPrestupkuDb()).UlozDataSet(ds, zprava, true);
+            Assert.Contains("800101/1234", ((IGIsepBase)new GIsepBase()).DetailZapisuPrestupku(zprava).Ispsoso.Select(o => o.rodne_cislo.BaseValue));
         }
 
         [Fact]
@@ -194,6 +205,8 @@ namespace Telvovio.Isep.Tests
             GIspcduvDataSet.SeznamDataTable duv = ((IGIspcduv)new GIspcduv()).GetData(new GFilter<FilterIspcduv>(FilterIspcduv.typ_duv, OperatorEnum.Eq, (GInt16)40));
             Assert.Equal("VYRIZENI", duv.Single().k_xml.BaseValue);
             Assert.Single(((IGIspcsnk)new GIspcsnk()).GetData(new[] { new GFilter<FilterIspcsnk>(FilterIspcsnk.k_xml, OperatorEnum.Equals, "ZabraniVeci") }));
+            Assert.Single(((IGIspcorg)new GIspcorg()).GetData(new[] { new GFilter<FilterIspcorg>(FilterIspcorg.typ_org_isep, OperatorEnum.Eq, (GInt16)20) }));
+            Assert.Single(((IGIspcudj)new GIspcudj()).GetData(new[] { new GFilter<FilterIspcudj>(FilterIspcudj.typ_udj, OperatorEnum.Eq, (GInt16)10) }));
         }
 
         [Fact]
