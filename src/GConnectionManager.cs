@@ -45,36 +45,36 @@ namespace Telvovio.Isep.Server
                 Log("Získávám certifikát z úložiště");
 
                 Log("Prohledávám úložiště certifikátů CurentUser");
-                X509Store sStore1 = new X509Store(StoreName.My, StoreLocation.CurrentUser);
-                sStore1.Open(OpenFlags.ReadOnly);
-                X509CertificateCollection certCollection1 = sStore1.Certificates;
-                Log("Úložiště obsahuje " + certCollection1.Count + " certifikátů");
+                X509Store userStore = new X509Store(StoreName.My, StoreLocation.CurrentUser);
+                userStore.Open(OpenFlags.ReadOnly);
+                X509CertificateCollection userCertificates = userStore.Certificates;
+                Log("Úložiště obsahuje " + userCertificates.Count + " certifikátů");
 
                 //najde certifikat v uloziti podle otisku
-                for (int i = 0; i < certCollection1.Count; i++)
+                for (int i = 0; i < userCertificates.Count; i++)
                 {
                     // The hash must be the bare hex thumbprint as GetCertHashString prints it.
                     // Case is ignored, but spaces or colons prevent a match.
-                    if (String.Compare(certCollection1[i].GetCertHashString(), certHash, true) == 0)
+                    if (String.Compare(userCertificates[i].GetCertHashString(), certHash, true) == 0)
                     {
                         Log("Certifikát s HASH '" + certHash.ToUpper() + "' byl nalezen");
-                        return certCollection1[i];
+                        return userCertificates[i];
                     }
                 }
 
                 Log("Prohledávám úložiště certifikátů LocalComputer");
-                X509Store sStore = new X509Store(StoreName.My, StoreLocation.LocalMachine);
-                sStore.Open(OpenFlags.ReadOnly);
-                X509CertificateCollection certCollection = sStore.Certificates;
-                Log("Úložiště obsahuje " + certCollection.Count + " certifikátů");
+                X509Store machineStore = new X509Store(StoreName.My, StoreLocation.LocalMachine);
+                machineStore.Open(OpenFlags.ReadOnly);
+                X509CertificateCollection machineCertificates = machineStore.Certificates;
+                Log("Úložiště obsahuje " + machineCertificates.Count + " certifikátů");
 
                 //najde certifikat v uloziti podle otisku
-                for (int i = 0; i < certCollection.Count; i++)
+                for (int i = 0; i < machineCertificates.Count; i++)
                 {
-                    if (String.Compare(certCollection[i].GetCertHashString(), certHash, true) == 0)
+                    if (String.Compare(machineCertificates[i].GetCertHashString(), certHash, true) == 0)
                     {
                         Log("Certifikát s HASH '" + certHash.ToUpper() + "' byl nalezen");
-                        return certCollection[i];
+                        return machineCertificates[i];
                     }
                 }
 
@@ -132,13 +132,13 @@ namespace Telvovio.Isep.Server
         {
             try
             {
-                NetworkCredential aiocredentials = GetAIBCredentials();
+                NetworkCredential aibCredentials = GetAIBCredentials();
                 IWebProxy proxy = GetWebProxy();
                 String soapAction = GetWsSoapAction(appLogic);
 
                 // In certificate mode the credentials are null; in proxy-login mode the
                 // certificate is null. So each call uses only one of them.
-                return Tools.SendSOAPHttpData(wsUrl, clientCertificate, aiocredentials, wsData, ISEPConfig.WS_IgnoreBadCAuthorities, proxy, soapAction);
+                return Tools.SendSOAPHttpData(wsUrl, clientCertificate, aibCredentials, wsData, ISEPConfig.WS_IgnoreBadCAuthorities, proxy, soapAction);
             }
             catch (Exception ex)
             {
@@ -572,7 +572,7 @@ namespace Telvovio.Isep.Server
                 GInt16 typOperace = new GInt16(0);
 
                 GString zapisPrestupkuId = GString.Null;
-                GInt16 duvodTypIsepiny = new GInt16(0);
+                GInt16 duvodZmeny = new GInt16(0);
 
                 if (isepZadostObject is OpisPrestupkuVstupType)
                 {
@@ -593,7 +593,7 @@ namespace Telvovio.Isep.Server
 
                     // For change and cancel requests, the stated reason is stored as a number
                     // alongside the affected offence ID.
-                    duvodTypIsepiny = new GIsepBase().getDuvodZmenyInt(req.DuvodZmeny);
+                    duvodZmeny = new GIsepBase().getDuvodZmenyInt(req.DuvodZmeny);
                 }
                 else if (isepZadostObject is ZruseniPrestupkuVstupType)
                 {
@@ -602,14 +602,14 @@ namespace Telvovio.Isep.Server
                     typOperace = (GInt16)((Int16)40);
                     zapisPrestupkuId = req.PrestupekID;
 
-                    duvodTypIsepiny = new GIsepBase().getDuvodZmenyInt(req.DuvodZruseni);
+                    duvodZmeny = new GIsepBase().getDuvodZmenyInt(req.DuvodZruseni);
                 }
 
                 if (ISEPConfig.LOG_Ginis && zadost != null)
                 {
                     // Uzivatel must be set on the header. The user is stored as "name surname";
                     // the factory always fills both, with resource texts when they are empty.
-                    new GIsepAudit().CreateIsepAuditRow(zadost.ZpravaID, zadost.CasVytvoreni, zadost.Agenda, zadost.AgendovaRole, zadost.OVM, zadost.Uzivatel.Jmeno + " " + zadost.Uzivatel.Prijmeni, zadost.DuvodUcel, typOperace, ixsEsu, ixp, zapisPrestupkuId, duvodTypIsepiny, true);
+                    new GIsepAudit().CreateIsepAuditRow(zadost.ZpravaID, zadost.CasVytvoreni, zadost.Agenda, zadost.AgendovaRole, zadost.OVM, zadost.Uzivatel.Jmeno + " " + zadost.Uzivatel.Prijmeni, zadost.DuvodUcel, typOperace, ixsEsu, ixp, zapisPrestupkuId, duvodZmeny, true);
                 }
             }
             catch (Exception ex)

@@ -29,11 +29,11 @@ namespace Telvovio.Isep.Server
             if (ServerContext != null && ServerContext.GetSessionInfo() != null)
             {
                 GString login = ServerContext.GetSessionInfo().IxsZmp;
-                GIsepBase typyBase = new GIsepBase();
+                GIsepBase isepBase = new GIsepBase();
                 GString jmeno = GString.Null;
-                GString prijemni = GString.Null;
+                GString prijmeni = GString.Null;
                 GString ginisLogin = GString.Null;
-                typyBase.getUzivatelIsep(login, ref jmeno, ref prijemni, ref ginisLogin);
+                isepBase.getUzivatelIsep(login, ref jmeno, ref prijmeni, ref ginisLogin);
                 
                 if (jmeno != null && jmeno.IsNullOrEmpty == false)
                 {
@@ -44,9 +44,9 @@ namespace Telvovio.Isep.Server
                     IsepJmenoUzivatele = GResources.GetResourceText(25600017);
                 }
 
-                if (prijemni != null && prijemni.IsNullOrEmpty == false)
+                if (prijmeni != null && prijmeni.IsNullOrEmpty == false)
                 {
-                    IsepPrijmeniUzivatele = prijemni;
+                    IsepPrijmeniUzivatele = prijmeni;
                 }
                 else
                 {

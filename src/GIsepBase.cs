@@ -28,7 +28,7 @@ namespace Telvovio.Isep.Server
 			// Kdyz neni v szrvrob osoba/firma v rijTavMPZ v systemu otevrene rizeni, zkusime ji najit v szrsosa v systemu szr
 			if (aifo.IsNullOrEmpty)
 			{
-				GString aktAgenda = new GString(14);
+				GString icoTxt = new GString(14);
 				// When the first lookup finds nothing, the register identifier is searched a
 				// second time through the entity's ico, taken from ginsesu where typ_esu = 30. The
 				// same aifo variable receives the result, so the method returns an empty or null
@@ -42,15 +42,15 @@ namespace Telvovio.Isep.Server
                         ginsesu.ixs_esu = ? AND
                         ginsesu.typ_esu = 30 ",
 					new IGDbType[] {ixsEsu},
-					new IGDbType[] {aktAgenda});
+					new IGDbType[] {icoTxt});
 
-				int dbfAktAgenda = 0;
+				int ico = 0;
 
 				// The ico is stored as text. It is used only if it trims to a whole Int32, so for
 				// example " 12345 " becomes 12345. A non-numeric or overflowing value skips the
 				// second lookup without raising an error.
-				if (!aktAgenda.IsNullOrEmpty)
-					if (Int32.TryParse(aktAgenda.BaseValue.Trim(), out dbfAktAgenda))
+				if (!icoTxt.IsNullOrEmpty)
+					if (Int32.TryParse(icoTxt.BaseValue.Trim(), out ico))
 					{
 						// Only rows with aktivita = 100 in szrsosa are considered. The rows are
 						// matched on the same ais and agenda that were passed to the first query.
@@ -64,7 +64,7 @@ namespace Telvovio.Isep.Server
                                 szrsosa.ais = ? AND
                                 szrsosa.agenda = ? AND
                                 szrsosa.aktivita = 100 ",
-							new IGDbType[] {(GInt32)dbfAktAgenda, ais, agenda},
+							new IGDbType[] {(GInt32)ico, ais, agenda},
 							new IGDbType[] {aifo}
 						);
 					}

@@ -35,8 +35,8 @@ namespace Telvovio.Isep.Server
             // order, offence order, ...).
             GInt32 porOsoba = new GInt32(1);
             // When no identifier is passed in, it stays null in the person row rather than empty.
-            GString aiIsTxt = GString.Null;
-            if (aifo != null) aiIsTxt = aifo;
+            GString aifoTxt = GString.Null;
+            if (aifo != null) aifoTxt = aifo;
 
             // The audit detail for this message becomes the base data set. It must already contain
             // at least one Ispsreq row, because the PDF is written into row 0.
@@ -105,7 +105,7 @@ namespace Telvovio.Isep.Server
 
                 // Columns after citizenship belong to the legal-person layout and to audit fields,
                 // so they are passed as nulls. The flag column is 0 here.
-                dataSet.Ispsoso.AddIspsosoRow(zpravaIsep, porOsoba, aiIsTxt, osoba.Jmeno, osoba.Prijmeni, osoba.RodnePrijmeni,
+                dataSet.Ispsoso.AddIspsosoRow(zpravaIsep, porOsoba, aifoTxt, osoba.Jmeno, osoba.Prijmeni, osoba.RodnePrijmeni,
                     rodneCislo, datumNarozeni, narOkresTxt, narOkresKod, narMistoKod, narMistoTxt, narStatKod, narStatTxt, 
                     (GInt32)osoba.Obcanstvi.StatKodCSU, (GString)osoba.Obcanstvi.StatTxt, GInt16.Null, GDateTime.Null,
                     GString.Null, (GInt16)0, GInt32.Null, GString.Null, GString.Null, 
@@ -152,7 +152,7 @@ namespace Telvovio.Isep.Server
 
                 // Physical-person columns are null here. The flag column is 1, and the company id
                 // and name fill the legal-person columns.
-                dataSet.Ispsoso.AddIspsosoRow(zpravaIsep, porOsoba, aiIsTxt, GString.Null, GString.Null, GString.Null, GString.Null,
+                dataSet.Ispsoso.AddIspsosoRow(zpravaIsep, porOsoba, aifoTxt, GString.Null, GString.Null, GString.Null, GString.Null,
                     GDateTime.Null, GString.Null, GInt32.Null, GInt32.Null, GString.Null, GInt32.Null, GString.Null, GInt32.Null,
                     GString.Null, GInt16.Null, GDateTime.Null, GString.Null, (GInt16)1, (GInt32)osoba.Ico,
                     (GString)osoba.NazevOsoby, sidloObec, sidloUlice, sidloCisloPopisne, sidloCisloOrientacni,
@@ -185,7 +185,7 @@ namespace Telvovio.Isep.Server
                     GString jmenoUredniku = GString.Null;
                     GString prijmeniUredniku = GString.Null;
                     GString ifoUredniku = GString.Null;
-                    GString druhRizeniToxt = GString.Null;
+                    GString druhRizeniTxt = GString.Null;
                     GInt16 flagZaplaceno = new GInt16(0);
 
                     // The first non-null proceeding kind wins, in this order. Its code goes into
@@ -321,7 +321,7 @@ namespace Telvovio.Isep.Server
                     if (bIsOrg == true)
                     {
                         dataSet.Ispsorg.AddIspsorgRow(zpravaIsep, porOsoba, poradiOrg, typOrg, oznaceniOrg, sidloOrg, cisloJednaciOrg,
-                            datVydRozhodnuti, datPravMoci, jmenoUredniku, prijmeniUredniku, ifoUredniku, druhRizeniToxt, flagZaplaceno,
+                            datVydRozhodnuti, datPravMoci, jmenoUredniku, prijmeniUredniku, ifoUredniku, druhRizeniTxt, flagZaplaceno,
                             GInt16.Null, GDateTime.Null, GString.Null);
 
                         //
@@ -373,14 +373,14 @@ namespace Telvovio.Isep.Server
 
                 // The fault form code defaults to 10. Neumysln maps to 20 and Kvalifikace to 30, and
                 // any other form keeps 10.
-                GInt16 typeZav = new GInt16(10);
+                GInt16 typZav = new GInt16(10);
                 if (pKval.FormaZavineni == KvalifikacePrestupkuTypeFormaZavineni.Neumysln)
-                    typeZav = (GInt16)20;
+                    typZav = (GInt16)20;
                 if (pKval.FormaZavineni == KvalifikacePrestupkuTypeFormaZavineni.Kvalifikace)
-                    typeZav = (GInt16)30;
+                    typZav = (GInt16)30;
 
                 ds.Ispspar.AddIspsparRow(zpravaIsep, porOso, porOrg, poradiPar, (GString)pKval.ZakonPrestupku,
-                    (GString)pKval.CisloParagrafu, odstavec, (GString)pKval.PismenoOdstavce, typeZav, GInt16.Null,
+                    (GString)pKval.CisloParagrafu, odstavec, (GString)pKval.PismenoOdstavce, typZav, GInt16.Null,
                     GDateTime.Null, GString.Null, (GString)pKval.NovelaZakonPrestupku, (GString)pKval.BodPismene);
             }
         }
@@ -412,8 +412,8 @@ namespace Telvovio.Isep.Server
                 GDecimal castka = GDecimal.Null;
                 GString mena = GString.Null;
                 GDateTime amnestieDatum = GDateTime.Null;
-                GDateTime UpustenoOdVykonuDatum = GDateTime.Null;
-                GDateTime DatumUkonceni = GDateTime.Null;
+                GDateTime upustenoOdVykonuDatum = GDateTime.Null;
+                GDateTime datumUkonceni = GDateTime.Null;
                 GString druhZakazu = GString.Null;
                 GString popisOpatreni = GString.Null;
                 GString mistoZakazu = GString.Null;
@@ -453,10 +453,10 @@ namespace Telvovio.Isep.Server
                     // The end date and the date from which enforcement was waived are each stored
                     // only when marked as specified.
                     if (sankce.DatumUkonceniSpecified == true)
-                        DatumUkonceni = (GDateTime)sankce.DatumUkonceni;
+                        datumUkonceni = (GDateTime)sankce.DatumUkonceni;
 
                     if (sankce.UpustenoOdVykonuDatumSpecified == true)
-                        UpustenoOdVykonuDatum = (GDateTime)sankce.UpustenoOdVykonuDatum;
+                        upustenoOdVykonuDatum = (GDateTime)sankce.UpustenoOdVykonuDatum;
 
                     if (sankce.AmnestieDatumSpecified == true && sankce.AmnestieDatum > GDateTime.MinValue)
                         amnestieDatum = (GDateTime)sankce.AmnestieDatum;
@@ -477,10 +477,10 @@ namespace Telvovio.Isep.Server
                     casovyUdajTyp = getCasovyUdajInt(sankce.TypCasovehoUdaje);
 
                     if (sankce.DatumUkonceniSpecified == true)
-                        DatumUkonceni = (GDateTime)sankce.DatumUkonceni;
+                        datumUkonceni = (GDateTime)sankce.DatumUkonceni;
 
                     if (sankce.UpustenoOdVykonuDatumSpecified == true)
-                        UpustenoOdVykonuDatum = (GDateTime)sankce.UpustenoOdVykonuDatum;
+                        upustenoOdVykonuDatum = (GDateTime)sankce.UpustenoOdVykonuDatum;
 
                     if (sankce.AmnestieDatumSpecified == true && sankce.AmnestieDatum > GDateTime.MinValue)
                         amnestieDatum = (GDateTime)sankce.AmnestieDatum;
@@ -555,10 +555,10 @@ namespace Telvovio.Isep.Server
                     mena = (GString)sankce.Mena;
 
                     if (sankce.DatumUkonceniSpecified == true)
-                        DatumUkonceni = (GDateTime)sankce.DatumUkonceni;
+                        datumUkonceni = (GDateTime)sankce.DatumUkonceni;
 
                     if (sankce.UpustenoOdVykonuDatumSpecified == true)
-                        UpustenoOdVykonuDatum = (GDateTime)sankce.UpustenoOdVykonuDatum;
+                        upustenoOdVykonuDatum = (GDateTime)sankce.UpustenoOdVykonuDatum;
                 }
                 if (snk.Item is SankceTypeZakazPrijetiBalicku)
                 {
@@ -580,10 +580,10 @@ namespace Telvovio.Isep.Server
                     casovyUdajTyp = getCasovyUdajInt(sankce.TypCasovehoUdaje);
 
                     if (sankce.DatumUkonceniSpecified == true)
-                        DatumUkonceni = (GDateTime)sankce.DatumUkonceni;
+                        datumUkonceni = (GDateTime)sankce.DatumUkonceni;
 
                     if (sankce.UpustenoOdVykonuDatumSpecified == true)
-                        UpustenoOdVykonuDatum = (GDateTime)sankce.UpustenoOdVykonuDatum;
+                        upustenoOdVykonuDatum = (GDateTime)sankce.UpustenoOdVykonuDatum;
                 }
                 if (snk.Item is SankceTypeCelodenniUmisteniDoUzavrenehoOddeleni)
                 {
@@ -597,10 +597,10 @@ namespace Telvovio.Isep.Server
                     casovyUdajTyp = getCasovyUdajInt(sankce.TypCasovehoUdaje);
 
                     if (sankce.DatumUkonceniSpecified == true)
-                        DatumUkonceni = (GDateTime)sankce.DatumUkonceni;
+                        datumUkonceni = (GDateTime)sankce.DatumUkonceni;
 
                     if (sankce.UpustenoOdVykonuDatumSpecified == true)
-                        UpustenoOdVykonuDatum = (GDateTime)sankce.UpustenoOdVykonuDatum;
+                        upustenoOdVykonuDatum = (GDateTime)sankce.UpustenoOdVykonuDatum;
                 }
                 if (snk.Item is SankceTypeOdnetiVyhodZOdmeny)
                 {
@@ -624,10 +624,10 @@ namespace Telvovio.Isep.Server
                     mena = (GString)sankce.Mena;
 
                     if (sankce.DatumUkonceniSpecified == true)
-                        DatumUkonceni = (GDateTime)sankce.DatumUkonceni;
+                        datumUkonceni = (GDateTime)sankce.DatumUkonceni;
 
                     if (sankce.UpustenoOdVykonuDatumSpecified == true)
-                        UpustenoOdVykonuDatum = (GDateTime)sankce.UpustenoOdVykonuDatum;
+                        upustenoOdVykonuDatum = (GDateTime)sankce.UpustenoOdVykonuDatum;
                 }
                 if (snk.Item is SankceTypeOdnetiMedaile)
                 {
@@ -689,7 +689,7 @@ namespace Telvovio.Isep.Server
                     casovyUdajTyp = getCasovyUdajInt(sankce.TypCasovehoUdaje);
                     
                     if (sankce.DatumUkonceniSpecified == true)
-                        DatumUkonceni = (GDateTime)sankce.DatumUkonceni;
+                        datumUkonceni = (GDateTime)sankce.DatumUkonceni;
                 }
                 if (snk.Item is SankceTypeUpusteniOdUlozeniSpravnihoTrestu)
                 {
@@ -749,7 +749,7 @@ namespace Telvovio.Isep.Server
 
                 // Columns not relevant to a sanction kind stay null. The time unit kind stays 0.
                 ds.Ispssnk.AddIspssnkRow(zpravaIsep, porOso, porOrg, poradiSnkc, typSankce, amnestieDatum,
-                    castka, druhZakazu, pocetJednotek, casovyUdajTyp, DatumUkonceni, UpustenoOdVykonuDatum,
+                    castka, druhZakazu, pocetJednotek, casovyUdajTyp, datumUkonceni, upustenoOdVykonuDatum,
                     mistoZakazu, popisOpatreni, GInt16.Null, GDateTime.Null, GString.Null, mena);
             }
         }

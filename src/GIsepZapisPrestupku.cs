@@ -441,9 +441,9 @@ namespace Telvovio.Isep.Server
             {
                 // Every block row is sent in table order; an empty table yields an empty array,
                 // not null.
-                string[] cislaBlocku = new string[ds.Ispsblk.Count];
+                string[] cislaBloku = new string[ds.Ispsblk.Count];
                 for (int i = 0; i < ds.Ispsblk.Count; i++)
-                    cislaBlocku[i] = ds.Ispsblk[i].cislo_bloku;
+                    cislaBloku[i] = ds.Ispsblk[i].cislo_bloku;
                 BlokoveRizeniType typ = new BlokoveRizeniType()
                 {
                     OznaceniOrganu = ds.Ispsorg[0].oznaceni.ToString(),
@@ -457,7 +457,7 @@ namespace Telvovio.Isep.Server
                         Jmeno = ds.Ispsorg[0].ure_jmeno,
                         Prijmeni = ds.Ispsorg[0].ure_prijmeni
                     },
-                    PokutovyBlokCislo = cislaBlocku
+                    PokutovyBlokCislo = cislaBloku
                   
                 };
                 vstup.Item = typ;
@@ -487,7 +487,7 @@ namespace Telvovio.Isep.Server
             }  
             else
             {
-                SpravniOrganType pokuta = new SpravniOrganType()
+                SpravniOrganType spravniOrgan = new SpravniOrganType()
                 {
                     OznaceniOrganu = ds.Ispsorg[0].oznaceni.ToString(),
                     Sidlo = ds.Ispsorg[0].sidlo.ToString(),                    
@@ -495,7 +495,7 @@ namespace Telvovio.Isep.Server
                     DatumVydaniRozhodnuti = ds.Ispsorg[0].dat_rozhodnuti,
                     DatumNabytiPravniMoci = ds.Ispsorg[0].dat_prm,                   
                 };
-                vstup.Item = pokuta;
+                vstup.Item = spravniOrgan;
             }
            
             // The array is sized from the row count and filled by the loop in the same order, so
@@ -677,16 +677,16 @@ namespace Telvovio.Isep.Server
                 }
                 else if (rowIspssnk.typ_snk == 100)//zakaz nakupu alkoholu
                 {
-                    SankceTypeZakazNakupu zakaznakupu = new SankceTypeZakazNakupu();
-                    zakaznakupu.AmnestieDatumSpecified = false;
+                    SankceTypeZakazNakupu zakazNakupu = new SankceTypeZakazNakupu();
+                    zakazNakupu.AmnestieDatumSpecified = false;
                     if (!rowIspssnk.dat_amnestie.IsNull)
                     {
-                        zakaznakupu.AmnestieDatum = rowIspssnk.dat_amnestie;
-                        zakaznakupu.AmnestieDatumSpecified = true;
+                        zakazNakupu.AmnestieDatum = rowIspssnk.dat_amnestie;
+                        zakazNakupu.AmnestieDatumSpecified = true;
                     }
-                    zakaznakupu.PocetJednotek = rowIspssnk.pocet_jednotek;
-                    zakaznakupu.TypCasovehoUdaje = isepBase.getCasovyUdaj(rowIspssnk.typ_udj);
-                    sankceZapis.Item = zakaznakupu;
+                    zakazNakupu.PocetJednotek = rowIspssnk.pocet_jednotek;
+                    zakazNakupu.TypCasovehoUdaje = isepBase.getCasovyUdaj(rowIspssnk.typ_udj);
+                    sankceZapis.Item = zakazNakupu;
                 }
                 else if (rowIspssnk.typ_snk == 110)//umisteni do samovazby
                 {
@@ -967,14 +967,14 @@ namespace Telvovio.Isep.Server
                 }
                 else if (rowIspssnk.typ_snk == 300)//zrusen vyrok o spravnim trestu bez zruseni vyroku o vine
                 {
-                    SankceTypeZrusenVyrokOSpravnimTrestuBezZruseniVyrokuOVine zrušení = new SankceTypeZrusenVyrokOSpravnimTrestuBezZruseniVyrokuOVine();
-                    zrušení.AmnestieDatumSpecified = false;
+                    SankceTypeZrusenVyrokOSpravnimTrestuBezZruseniVyrokuOVine zruseni = new SankceTypeZrusenVyrokOSpravnimTrestuBezZruseniVyrokuOVine();
+                    zruseni.AmnestieDatumSpecified = false;
                     if (!rowIspssnk.dat_amnestie.IsNull)
                     {
-                        zrušení.AmnestieDatum = rowIspssnk.dat_amnestie;
-                        zrušení.AmnestieDatumSpecified = true;
+                        zruseni.AmnestieDatum = rowIspssnk.dat_amnestie;
+                        zruseni.AmnestieDatumSpecified = true;
                     }
-                    sankceZapis.Item = zrušení;
+                    sankceZapis.Item = zruseni;
                 }
                 // An unknown sanction code leaves Item unset, so the entry is still sent with no
                 // sanction kind.

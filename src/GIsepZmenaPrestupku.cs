@@ -51,17 +51,17 @@ namespace Telvovio.Isep.Server
 
                 //konfigurace pro ziskani aifa, vyuziti tridy GIszrUlozMapaAifo
                 ISZRConfiguration iszrConfig = new GISZRConfigurationFactory().CreateISZRGINISConfiguration();
-                GIszrUlozMapaAifo getAifoSI = new GIszrUlozMapaAifo();
+                GIszrUlozMapaAifo iszrUlozMapu = new GIszrUlozMapaAifo();
                 iszrConfig.ISZR_ZadostInfoIszr.Agenda = config.ISEP_PozadavekInfo.Agenda;
                 iszrConfig.ISZR_ZadostInfoIszr.AgendovaRole = config.ISEP_PozadavekInfo.AgendovaRole;
                 iszrConfig.ISZR_ZadostInfoIszr.DuvodUcel = config.ISEP_PozadavekInfo.DuvodUcel;
-                getAifoSI.SetConfig(iszrConfig);
+                iszrUlozMapu.SetConfig(iszrConfig);
 
-                GIsepBase pom2 = new GIsepBase();
+                GIsepBase isepBase = new GIsepBase();
                 // The lookup uses the system and agenda from the population-register
                 // configuration, and the agenda was just copied over from the offence-register
                 // configuration, so lines 55 to 57 must run before this call.
-                aifo = pom2.VratAifo(ixsEsu, iszrConfig.ISZR_ZadostInfoIszr.Ais, iszrConfig.ISZR_ZadostInfoIszr.Agenda);
+                aifo = isepBase.VratAifo(ixsEsu, iszrConfig.ISZR_ZadostInfoIszr.Ais, iszrConfig.ISZR_ZadostInfoIszr.Agenda);
 
                 // A missing identifier ends the whole change with a non-fatal exception before
                 // anything is sent to either service.
@@ -89,7 +89,7 @@ namespace Telvovio.Isep.Server
                 IszrUlozMapaAifoType requestMapaAifo = dotaz;
                 GString ulozkaId = GString.Null;
                 //uprava dat tak aby odpovidala potrebne ISEP formatu
-                IszrUlozMapaAifoResponseType result = getAifoSI.IszrUlozMapaAifo(requestMapaAifo);
+                IszrUlozMapaAifoResponseType result = iszrUlozMapu.IszrUlozMapaAifo(requestMapaAifo);
                 if (result.OdpovedInfo.Status.VysledekKod == VysledekKodType.OK)
                 {
                     if (result.IszrOdpoved != null && result.IszrOdpoved.IszrUlozMapaAifoDataResponse != null)
@@ -186,8 +186,8 @@ namespace Telvovio.Isep.Server
             ISEPConfiguration config = GetConfig();
             if (config == null)
             {
-                GISEPConfigurationFactory ressrConfigFactory = new GISEPConfigurationFactory();
-                config = (ISEPConfiguration)ressrConfigFactory.CreateISEPGINISConfiguration();
+                GISEPConfigurationFactory isepConfigFactory = new GISEPConfigurationFactory();
+                config = (ISEPConfiguration)isepConfigFactory.CreateISEPGINISConfiguration();
             }
             // Same DEMO override as in the driver path; it has to happen before the shared
             // overload builds the request from the configuration.
@@ -237,7 +237,7 @@ namespace Telvovio.Isep.Server
         /// </summary>
         public ZmenaPrestupkuVystupType ZmenaPrestupku(GString prestupekID,OsobaISEPType osoba, GIsepDataSetDataSet ds, DuvodZmenyType duvodZmeny)
         {
-            GIsepBase pom = new GIsepBase();
+            GIsepBase isepBase = new GIsepBase();
             ISEPCallLogInformation callLogConfig = GetCallLogConfig();
             if (callLogConfig == null)
             {
@@ -337,47 +337,47 @@ namespace Telvovio.Isep.Server
             Int32 pocitadloS = 0;
             foreach (GIsepDataSetDataSet.IspsparRow x in ds.Ispspar)
             {
-                KvalifikacePrestupkuType pom2 = new KvalifikacePrestupkuType();
-                pom2.ZakonPrestupku = x.zakon;
+                KvalifikacePrestupkuType kvalifikace = new KvalifikacePrestupkuType();
+                kvalifikace.ZakonPrestupku = x.zakon;
                 if (x.novela_zakona != null && !x.novela_zakona.IsNullOrEmpty)
                 {
-                    pom2.NovelaZakonPrestupku = x.novela_zakona;
+                    kvalifikace.NovelaZakonPrestupku = x.novela_zakona;
                 }
-                pom2.CisloParagrafu = x.paragraf;
+                kvalifikace.CisloParagrafu = x.paragraf;
                 // OdstavecParagrafuSpecified has to follow the null check, otherwise the
                 // serializer would send a default paragraph number.
                 if (!x.odstavec.IsNull)
                 {
-                    pom2.OdstavecParagrafuSpecified = true;
-                    pom2.OdstavecParagrafu = x.odstavec;
+                    kvalifikace.OdstavecParagrafuSpecified = true;
+                    kvalifikace.OdstavecParagrafu = x.odstavec;
                 }
                 else
                 {
-                    pom2.OdstavecParagrafuSpecified = false;
+                    kvalifikace.OdstavecParagrafuSpecified = false;
                 }
                 if (!x.pismeno.IsNullOrEmpty)
                 {
-                    pom2.PismenoOdstavce = x.pismeno;
+                    kvalifikace.PismenoOdstavce = x.pismeno;
                 }
                 if (x.bod != null && !x.bod.IsNullOrEmpty)
                 {
-                    pom2.BodPismene = x.bod;
+                    kvalifikace.BodPismene = x.bod;
                 }
                 // Fault form: 10 maps to Umysln and 20 to Neumysln; every other value, including
                 // null, is sent as Kvalifikace.
                 if (x.typ_zav == 10)
                 {
-                    pom2.FormaZavineni = KvalifikacePrestupkuTypeFormaZavineni.Umysln;
+                    kvalifikace.FormaZavineni = KvalifikacePrestupkuTypeFormaZavineni.Umysln;
                 }
                 else if (x.typ_zav == 20)
                 {
-                    pom2.FormaZavineni = KvalifikacePrestupkuTypeFormaZavineni.Neumysln;
+                    kvalifikace.FormaZavineni = KvalifikacePrestupkuTypeFormaZavineni.Neumysln;
                 }
                 else
                 {
-                    pom2.FormaZavineni = KvalifikacePrestupkuTypeFormaZavineni.Kvalifikace;
+                    kvalifikace.FormaZavineni = KvalifikacePrestupkuTypeFormaZavineni.Kvalifikace;
                 }
-                seznamKvalifikaci[pocitadloS] = pom2;
+                seznamKvalifikaci[pocitadloS] = kvalifikace;
                 pocitadloS++;
             }
             rq.SeznamKvalifikaci = seznamKvalifikaci;
@@ -387,7 +387,7 @@ namespace Telvovio.Isep.Server
             pocitadloS=0;
             foreach (GIsepDataSetDataSet.IspssnkRow x in ds.Ispssnk)
             {
-                ZmenaPrestupkuVstupTypeSankce pom2 = new ZmenaPrestupkuVstupTypeSankce();
+                ZmenaPrestupkuVstupTypeSankce sankce = new ZmenaPrestupkuVstupTypeSankce();
                 // Each sanction row becomes exactly one typed item chosen by typ_snk in steps of
                 // 10 from 10 to 300. An unknown code leaves Item unset, but the slot is still
                 // filled and counted.
@@ -403,7 +403,7 @@ namespace Telvovio.Isep.Server
                         typ10.AmnestieDatum = x.dat_amnestie;
                         typ10.AmnestieDatumSpecified = true;
                     }
-                    pom2.Item = typ10;
+                    sankce.Item = typ10;
                 }
                 else if (x.typ_snk == 20)
                 {
@@ -411,7 +411,7 @@ namespace Telvovio.Isep.Server
                     typ20.Castka = x.castka;
                     // Fines are always sent in CZK; the currency is not taken from the row.
                     typ20.Mena = "CZK";
-                    pom2.Item = typ20;
+                    sankce.Item = typ20;
                 }
                 else if (x.typ_snk == 30)
                 {
@@ -427,7 +427,7 @@ namespace Telvovio.Isep.Server
                     // instead of failing.
                     typ30.PocetJednotek = (short)x.pocet_jednotek;
                     // The time unit code is translated by the helper before sending.
-                    typ30.TypCasovehoUdaje = pom.getCasovyUdaj(x.typ_udj);
+                    typ30.TypCasovehoUdaje = isepBase.getCasovyUdaj(x.typ_udj);
                     if (!x.dat_ukonceni.IsNull)
                     {
                         typ30.DatumUkonceni = x.dat_ukonceni;
@@ -438,7 +438,7 @@ namespace Telvovio.Isep.Server
                         typ30.UpustenoOdVykonuDatum = x.dat_upusteno;
                         typ30.UpustenoOdVykonuDatumSpecified = true;
                     }
-                    pom2.Item = typ30;
+                    sankce.Item = typ30;
                 }
                 else if (x.typ_snk == 40)
                 {
@@ -449,7 +449,7 @@ namespace Telvovio.Isep.Server
                         typ40.AmnestieDatum = x.dat_amnestie;
                         typ40.AmnestieDatumSpecified = true;
                     }
-                    pom2.Item = typ40;
+                    sankce.Item = typ40;
                 }
                 else if (x.typ_snk == 50)
                 {
@@ -467,13 +467,13 @@ namespace Telvovio.Isep.Server
                     }
                     typ50.MistoZakazu = x.misto_zakazu;
                     typ50.PocetJednotek = (short)x.pocet_jednotek;
-                    typ50.TypCasovehoUdaje = pom.getCasovyUdaj(x.typ_udj);
+                    typ50.TypCasovehoUdaje = isepBase.getCasovyUdaj(x.typ_udj);
                     if (!x.dat_upusteno.IsNull)
                     {
                         typ50.UpustenoOdVykonuDatum = x.dat_upusteno;
                         typ50.UpustenoOdVykonuDatumSpecified = true;
                     }
-                    pom2.Item = typ50;
+                    sankce.Item = typ50;
                 }
                 else if (x.typ_snk == 60)
                 {
@@ -484,7 +484,7 @@ namespace Telvovio.Isep.Server
                         typ60.AmnestieDatum = x.dat_amnestie;
                         typ60.AmnestieDatumSpecified = true;
                     }
-                    pom2.Item = typ60;
+                    sankce.Item = typ60;
                 }
                 else if (x.typ_snk == 70)
                 {
@@ -497,8 +497,8 @@ namespace Telvovio.Isep.Server
                     }
                     typ70.PocetJednotek = (short)x.pocet_jednotek;
                     typ70.PopisOpatreni = x.omez_opatreni;
-                    typ70.TypCasovehoUdaje = pom.getCasovyUdaj(x.typ_udj);
-                    pom2.Item = typ70;
+                    typ70.TypCasovehoUdaje = isepBase.getCasovyUdaj(x.typ_udj);
+                    sankce.Item = typ70;
                 }
                 else if (x.typ_snk == 80)
                 {
@@ -509,7 +509,7 @@ namespace Telvovio.Isep.Server
                         typ80.AmnestieDatum = x.dat_amnestie;
                         typ80.AmnestieDatumSpecified = true;
                     }
-                    pom2.Item = typ80;
+                    sankce.Item = typ80;
                 }
                 else if (x.typ_snk == 90)
                 {
@@ -520,7 +520,7 @@ namespace Telvovio.Isep.Server
                         typ90.AmnestieDatum = x.dat_amnestie;
                         typ90.AmnestieDatumSpecified = true;
                     }
-                    pom2.Item = typ90;
+                    sankce.Item = typ90;
                 }
                 else if (x.typ_snk == 100)
                 {
@@ -532,8 +532,8 @@ namespace Telvovio.Isep.Server
                         typ100.AmnestieDatumSpecified = true;
                     }
                     typ100.PocetJednotek = (short)x.pocet_jednotek;
-                    typ100.TypCasovehoUdaje = pom.getCasovyUdaj(x.typ_udj);
-                    pom2.Item = typ100;
+                    typ100.TypCasovehoUdaje = isepBase.getCasovyUdaj(x.typ_udj);
+                    sankce.Item = typ100;
                 }
                 else if (x.typ_snk == 110)
                 {
@@ -545,8 +545,8 @@ namespace Telvovio.Isep.Server
                         typ110.AmnestieDatumSpecified = true;
                     }
                     typ110.PocetJednotek = (short)x.pocet_jednotek;
-                    typ110.TypCasovehoUdaje = pom.getCasovyUdaj(x.typ_udj);
-                    pom2.Item = typ110;
+                    typ110.TypCasovehoUdaje = isepBase.getCasovyUdaj(x.typ_udj);
+                    sankce.Item = typ110;
                 }
                 else if (x.typ_snk == 120)
                 {
@@ -563,7 +563,7 @@ namespace Telvovio.Isep.Server
                         typ120.DatumUkonceniSpecified = true;
                     }
                     typ120.PocetJednotek = (short)x.pocet_jednotek;
-                    typ120.TypCasovehoUdaje = pom.getCasovyUdaj(x.typ_udj);
+                    typ120.TypCasovehoUdaje = isepBase.getCasovyUdaj(x.typ_udj);
                     if (!x.dat_upusteno.IsNull)
                     {
                         typ120.UpustenoOdVykonuDatum = x.dat_upusteno;
@@ -573,7 +573,7 @@ namespace Telvovio.Isep.Server
                     // the CZK amount are filled.
                     typ120.Castka = x.castka;
                     typ120.Mena = "CZK";
-                    pom2.Item = typ120;
+                    sankce.Item = typ120;
                 }
                 else if (x.typ_snk == 130)
                 {
@@ -584,7 +584,7 @@ namespace Telvovio.Isep.Server
                         typ130.AmnestieDatum = x.dat_amnestie;
                         typ130.AmnestieDatumSpecified = true;
                     }
-                    pom2.Item = typ130;
+                    sankce.Item = typ130;
                 }
                 else if (x.typ_snk == 140)
                 {
@@ -601,13 +601,13 @@ namespace Telvovio.Isep.Server
                         typ140.DatumUkonceniSpecified = true;
                     }
                     typ140.PocetJednotek = (short)x.pocet_jednotek;
-                    typ140.TypCasovehoUdaje = pom.getCasovyUdaj(x.typ_udj);
+                    typ140.TypCasovehoUdaje = isepBase.getCasovyUdaj(x.typ_udj);
                     if (!x.dat_upusteno.IsNull)
                     {
                         typ140.UpustenoOdVykonuDatum = x.dat_upusteno;
                         typ140.UpustenoOdVykonuDatumSpecified = true;
                     }
-                    pom2.Item = typ140;
+                    sankce.Item = typ140;
                 }
                 else if (x.typ_snk == 150)
                 {
@@ -624,13 +624,13 @@ namespace Telvovio.Isep.Server
                         typ150.DatumUkonceniSpecified = true;
                     }
                     typ150.PocetJednotek = (short)x.pocet_jednotek;
-                    typ150.TypCasovehoUdaje = pom.getCasovyUdaj(x.typ_udj);
+                    typ150.TypCasovehoUdaje = isepBase.getCasovyUdaj(x.typ_udj);
                     if (!x.dat_upusteno.IsNull)
                     {
                         typ150.UpustenoOdVykonuDatum = x.dat_upusteno;
                         typ150.UpustenoOdVykonuDatumSpecified = true;
                     }
-                    pom2.Item = typ150;
+                    sankce.Item = typ150;
                 }
                 else if (x.typ_snk == 160)
                 {
@@ -641,7 +641,7 @@ namespace Telvovio.Isep.Server
                         typ160.AmnestieDatum = x.dat_amnestie;
                         typ160.AmnestieDatumSpecified = true;
                     }
-                    pom2.Item = typ160;
+                    sankce.Item = typ160;
                 }
                 else if (x.typ_snk == 170)
                 {
@@ -658,7 +658,7 @@ namespace Telvovio.Isep.Server
                         typ170.DatumUkonceniSpecified = true;
                     }
                     typ170.PocetJednotek = (short)x.pocet_jednotek;
-                    typ170.TypCasovehoUdaje = pom.getCasovyUdaj(x.typ_udj);
+                    typ170.TypCasovehoUdaje = isepBase.getCasovyUdaj(x.typ_udj);
                     if (!x.dat_upusteno.IsNull)
                     {
                         typ170.UpustenoOdVykonuDatum = x.dat_upusteno;
@@ -666,7 +666,7 @@ namespace Telvovio.Isep.Server
                     }
                     typ170.Castka = x.castka;
                     typ170.Mena = "CZK";
-                    pom2.Item = typ170;
+                    sankce.Item = typ170;
                 }
                 else if (x.typ_snk == 180)
                 {
@@ -677,7 +677,7 @@ namespace Telvovio.Isep.Server
                         typ180.AmnestieDatum = x.dat_amnestie;
                         typ180.AmnestieDatumSpecified = true;
                     }
-                    pom2.Item = typ180;
+                    sankce.Item = typ180;
                 }
                 else if (x.typ_snk == 190)
                 {
@@ -688,7 +688,7 @@ namespace Telvovio.Isep.Server
                         typ190.AmnestieDatum = x.dat_amnestie;
                         typ190.AmnestieDatumSpecified = true;
                     }
-                    pom2.Item = typ190;
+                    sankce.Item = typ190;
                 }
                 else if (x.typ_snk == 200)
                 {
@@ -699,7 +699,7 @@ namespace Telvovio.Isep.Server
                         typ200.AmnestieDatum = x.dat_amnestie;
                         typ200.AmnestieDatumSpecified = true;
                     }
-                    pom2.Item = typ200;
+                    sankce.Item = typ200;
                 }
                 else if (x.typ_snk == 210)
                 {
@@ -710,7 +710,7 @@ namespace Telvovio.Isep.Server
                         typ210.AmnestieDatum = x.dat_amnestie;
                         typ210.AmnestieDatumSpecified = true;
                     }
-                    pom2.Item = typ210;
+                    sankce.Item = typ210;
                 }
                 else if (x.typ_snk == 220)
                 {
@@ -721,7 +721,7 @@ namespace Telvovio.Isep.Server
                         typ220.AmnestieDatum = x.dat_amnestie;
                         typ220.AmnestieDatumSpecified = true;
                     }
-                    pom2.Item = typ220;
+                    sankce.Item = typ220;
                 }
                 else if (x.typ_snk == 230)
                 {
@@ -732,7 +732,7 @@ namespace Telvovio.Isep.Server
                         typ230.AmnestieDatum = x.dat_amnestie;
                         typ230.AmnestieDatumSpecified = true;
                     }
-                    pom2.Item = typ230;
+                    sankce.Item = typ230;
                 }
                 else if (x.typ_snk == 240)
                 {
@@ -749,8 +749,8 @@ namespace Telvovio.Isep.Server
                         typ240.DatumUkonceniSpecified = true;
                     }
                     typ240.PocetJednotek = (short)x.pocet_jednotek;
-                    typ240.TypCasovehoUdaje = pom.getCasovyUdaj(x.typ_udj);
-                    pom2.Item = typ240;
+                    typ240.TypCasovehoUdaje = isepBase.getCasovyUdaj(x.typ_udj);
+                    sankce.Item = typ240;
                 }
                 else if (x.typ_snk == 250)
                 {
@@ -761,7 +761,7 @@ namespace Telvovio.Isep.Server
                         typ250.AmnestieDatum = x.dat_amnestie;
                         typ250.AmnestieDatumSpecified = true;
                     }
-                    pom2.Item = typ250;
+                    sankce.Item = typ250;
                 }
                 else if (x.typ_snk == 260)
                 {
@@ -773,8 +773,8 @@ namespace Telvovio.Isep.Server
                         typ260.AmnestieDatumSpecified = true;
                     }
                     typ260.PocetJednotek = (short)x.pocet_jednotek;
-                    typ260.TypCasovehoUdaje = pom.getCasovyUdaj(x.typ_udj);
-                    pom2.Item = typ260;
+                    typ260.TypCasovehoUdaje = isepBase.getCasovyUdaj(x.typ_udj);
+                    sankce.Item = typ260;
                 }
                 else if (x.typ_snk == 270)
                 {
@@ -785,7 +785,7 @@ namespace Telvovio.Isep.Server
                         typ270.AmnestieDatum = x.dat_amnestie;
                         typ270.AmnestieDatumSpecified = true;
                     }
-                    pom2.Item = typ270;
+                    sankce.Item = typ270;
                 }
                 else if (x.typ_snk == 280)
                 {
@@ -796,7 +796,7 @@ namespace Telvovio.Isep.Server
                         typ280.AmnestieDatum = x.dat_amnestie;
                         typ280.AmnestieDatumSpecified = true;
                     }
-                    pom2.Item = typ280;
+                    sankce.Item = typ280;
                 }
                 else if (x.typ_snk == 290)
                 {
@@ -807,7 +807,7 @@ namespace Telvovio.Isep.Server
                         typ290.AmnestieDatum = x.dat_amnestie;
                         typ290.AmnestieDatumSpecified = true;
                     }
-                    pom2.Item = typ290;
+                    sankce.Item = typ290;
                 }
                 else if (x.typ_snk == 300)
                 {
@@ -818,11 +818,11 @@ namespace Telvovio.Isep.Server
                         typ300.AmnestieDatum = x.dat_amnestie;
                         typ300.AmnestieDatumSpecified = true;
                     }
-                    pom2.Item = typ300;
+                    sankce.Item = typ300;
                 }
                 // The slot is filled even when no type matched, which keeps the array aligned with
                 // the row count.
-                seznamSankci[pocitadloS] = pom2;
+                seznamSankci[pocitadloS] = sankce;
                 pocitadloS++;
             }
             rq.SeznamSankci = seznamSankci;

@@ -79,12 +79,12 @@ namespace Telvovio.Isep.Server
 
 			if (isepConfig == null)
 				isepConfig = new GISEPConfigurationFactory().CreateISEPGINISConfiguration();
-			var serverContext = ServerContext.GetSessionInfo();
+			var sessionInfo = ServerContext.GetSessionInfo();
 
 			// DEMO sessions override the authority, agenda and role with fixed values; this only
 			// changes the request when GetConfig returns a shared instance that SendSOAPRequest
 			// reads.
-			if (serverContext.LicAdr == "DEMO")
+			if (sessionInfo.LicAdr == "DEMO")
 			{
 				isepConfig.ISEP_PozadavekInfo.OVM = "00271632";
 				isepConfig.ISEP_PozadavekInfo.Agenda = "A3787";
@@ -140,9 +140,9 @@ namespace Telvovio.Isep.Server
 
 			if (isepConfig == null)
 				isepConfig = new GISEPConfigurationFactory().CreateISEPGINISConfiguration();
-			var serverContext = ServerContext.GetSessionInfo();
+			var sessionInfo = ServerContext.GetSessionInfo();
 
-			if (serverContext.LicAdr == "DEMO")
+			if (sessionInfo.LicAdr == "DEMO")
 			{
 				isepConfig.ISEP_PozadavekInfo.OVM = "00271632";
 				isepConfig.ISEP_PozadavekInfo.Agenda = "A3787";
@@ -255,7 +255,7 @@ namespace Telvovio.Isep.Server
 			};
 
 			// Only this single recipient may read the stored mapping.
-			var prijemciType = new PrijemceType[]
+			var prijemci = new PrijemceType[]
 			{
 				new PrijemceType()
 				{
@@ -270,7 +270,7 @@ namespace Telvovio.Isep.Server
                 IszrUlozMapaAifoData = new IszrUlozMapaAifoDataType()
                 {
                     DobaUlozeniDnu = "1",
-                    SeznamPrijemcu = prijemciType
+                    SeznamPrijemcu = prijemci
                 }
             };
 
@@ -286,9 +286,9 @@ namespace Telvovio.Isep.Server
 			if (aifoZaznam == GString.Null)
 				throw new GNonFatalException(25600023, 25600016);
 
-			var serverContext = ServerContext.GetSessionInfo();
+			var sessionInfo = ServerContext.GetSessionInfo();
 
-			if (serverContext.LicAdr == "DEMO")
+			if (sessionInfo.LicAdr == "DEMO")
 			{
 				isepConfig.ISEP_PozadavekInfo.OVM = "00271632";
 				isepConfig.ISEP_PozadavekInfo.Agenda = "A3787";
@@ -348,9 +348,9 @@ namespace Telvovio.Isep.Server
 			if (isepConfig == null)
 				isepConfig = new GISEPConfigurationFactory().CreateISEPGINISConfiguration();
 
-			var serverContext = ServerContext.GetSessionInfo();
+			var sessionInfo = ServerContext.GetSessionInfo();
 
-			if (serverContext.LicAdr == "DEMO")
+			if (sessionInfo.LicAdr == "DEMO")
 			{
 				isepConfig.ISEP_PozadavekInfo.OVM = "00271632";
 				isepConfig.ISEP_PozadavekInfo.Agenda = "A3787";
@@ -424,9 +424,9 @@ namespace Telvovio.Isep.Server
 			if (isepConfig == null)
 				isepConfig = new GISEPConfigurationFactory().CreateISEPGINISConfiguration();
 
-			var serverContext = ServerContext.GetSessionInfo();
+			var sessionInfo = ServerContext.GetSessionInfo();
 
-			if (serverContext.LicAdr == "DEMO")
+			if (sessionInfo.LicAdr == "DEMO")
 			{
 				isepConfig.ISEP_PozadavekInfo.OVM = "00271632";
 				isepConfig.ISEP_PozadavekInfo.Agenda = "A3787";
@@ -434,14 +434,14 @@ namespace Telvovio.Isep.Server
 			}
 
 			var result = new OpisPrestupkuVystupType();
-			var mistoNarozeniCR = new MistoNarozeniType();
+			var mistoNarozeni = new MistoNarozeniType();
 
 			// Code 203 selects the domestic birthplace form with district and place codes; any
 			// other state code uses the abroad form with free text.
 			if (statNarKod.BaseValue == 203)
-				mistoNarozeniCR.Item = new MistoNarozeniTypeMistoNarozeniCR() { OkresTxt = okresNarTxt, OkresKod = okresNarKod, MistoKod = mistoNarKod, MistoTxt = mistoNarTxt };
+				mistoNarozeni.Item = new MistoNarozeniTypeMistoNarozeniCR() { OkresTxt = okresNarTxt, OkresKod = okresNarKod, MistoKod = mistoNarKod, MistoTxt = mistoNarTxt };
 			else
-				mistoNarozeniCR.Item = new MistoNarozeniTypeMistoNarozeniSvet() { MistoTxt = mistoNarTxt, StatKod = statNarKod, StatTxt = statNarTxt };
+				mistoNarozeni.Item = new MistoNarozeniTypeMistoNarozeniSvet() { MistoTxt = mistoNarTxt, StatKod = statNarKod, StatTxt = statNarTxt };
 
 			var param = new OpisPrestupkuVstupType()
 			{
@@ -457,7 +457,7 @@ namespace Telvovio.Isep.Server
 			                StatKodCSU = statKod,
 			                StatTxt = statTxt
 			            },
-			            MistoNarozeni = mistoNarozeniCR
+			            MistoNarozeni = mistoNarozeni
 			        }
 			    },
 			    Blokace = false,
@@ -523,9 +523,9 @@ namespace Telvovio.Isep.Server
 			var isepConfig = GetConfig();
 			if (isepConfig == null)
 				isepConfig = new GISEPConfigurationFactory().CreateISEPGINISConfiguration();
-			var serverContext = ServerContext.GetSessionInfo();
+			var sessionInfo = ServerContext.GetSessionInfo();
 
-			if (serverContext.LicAdr == "DEMO")
+			if (sessionInfo.LicAdr == "DEMO")
 			{
 				isepConfig.ISEP_PozadavekInfo.OVM = "00271632";
 				isepConfig.ISEP_PozadavekInfo.Agenda = "A3787";

@@ -17,7 +17,7 @@ namespace Telvovio.Isep.Server
     {
         private static Dictionary<Type, XmlSerializer> _XmlSerializers = new Dictionary<Type, XmlSerializer>();
 
-        protected static bool DebugSSLCalback(object sender,
+        protected static bool DebugSSLCallback(object sender,
                                               X509Certificate certificate,
                                               System.Security.Cryptography.X509Certificates.X509Chain chain,
                                               System.Net.Security.SslPolicyErrors sslPolicyErrors)
