@@ -508,23 +508,23 @@ namespace Telvovio.Isep.Server
                 if (isepOdpovedObject is OpisPrestupkuVystupType)
                 {
                     odpoved = ((OpisPrestupkuVystupType)isepOdpovedObject).OdpovedInfo;
-                    typOperace = (GInt16)((Int16)20);
+                    typOperace = 20;
                 }
                 else if (isepOdpovedObject is ZapisPrestupkuVystupType)
                 {
                     odpoved = ((ZapisPrestupkuVystupType)isepOdpovedObject).OdpovedInfo;
-                    typOperace = (GInt16)((Int16)10);
+                    typOperace = 10;
                     zapisPrestupkuId = ((ZapisPrestupkuVystupType)isepOdpovedObject).PrestupekID;
                 }
                 else if (isepOdpovedObject is ZmenaPrestupkuVystupType)
                 {
                     odpoved = ((ZmenaPrestupkuVystupType)isepOdpovedObject).OdpovedInfo;
-                    typOperace = (GInt16)((Int16)30);
+                    typOperace = 30;
                 }
                 else if (isepOdpovedObject is ZruseniPrestupkuVystupType)
                 {
                     odpoved = ((ZruseniPrestupkuVystupType)isepOdpovedObject).OdpovedInfo;
-                    typOperace = (GInt16)((Int16)40);
+                    typOperace = 40;
                 }
 
                 if (ISEPConfig.LOG_Ginis && odpoved != null)
@@ -577,18 +577,18 @@ namespace Telvovio.Isep.Server
                 if (isepZadostObject is OpisPrestupkuVstupType)
                 {
                     zadost = ((OpisPrestupkuVstupType)isepZadostObject).PozadavekInfo;
-                    typOperace = (GInt16)((Int16)20);
+                    typOperace = 20;
                 }
                 else if (isepZadostObject is ZapisPrestupkuVstupType)
                 {
                     zadost = ((ZapisPrestupkuVstupType)isepZadostObject).PozadavekInfo;
-                    typOperace = (GInt16)((Int16)10);
+                    typOperace = 10;
                 }
                 else if (isepZadostObject is ZmenaPrestupkuVstupType)
                 {
                     ZmenaPrestupkuVstupType req = ((ZmenaPrestupkuVstupType)isepZadostObject);
                     zadost = req.PozadavekInfo;
-                    typOperace = (GInt16)((Int16)30);
+                    typOperace = 30;
                     zapisPrestupkuId = req.PrestupekID;
 
                     // For change and cancel requests, the stated reason is stored as a number
@@ -599,7 +599,7 @@ namespace Telvovio.Isep.Server
                 {
                     ZruseniPrestupkuVstupType req = ((ZruseniPrestupkuVstupType)isepZadostObject);
                     zadost = req.PozadavekInfo;
-                    typOperace = (GInt16)((Int16)40);
+                    typOperace = 40;
                     zapisPrestupkuId = req.PrestupekID;
 
                     duvodZmeny = new GIsepBase().getDuvodZmenyInt(req.DuvodZruseni);

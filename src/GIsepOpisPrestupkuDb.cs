@@ -29,7 +29,7 @@ namespace Telvovio.Isep.Server
             GIsepDataSetDataSet dataSet = new GIsepDataSetDataSet();
             // The reply's message id is the first key part of every row written here. The summary
             // lookups later match rows on it.
-            GString zpravaIsep = (GString)rs.OdpovedInfo.ZpravaID;
+            GString zpravaIsep = rs.OdpovedInfo.ZpravaID;
             // A reply describes exactly one person, so the person order is always 1. Every
             // authority, ticket, qualification and sanction row is keyed by (message id, person
             // order, offence order, ...).
@@ -87,18 +87,18 @@ namespace Telvovio.Isep.Server
                         {
                             MistoNarozeniTypeMistoNarozeniCR mistoNarozeni = (MistoNarozeniTypeMistoNarozeniCR)osoba.MistoNarozeni.Item;
 
-                            narMistoTxt = (GString)mistoNarozeni.MistoTxt;
-                            narOkresTxt = (GString)mistoNarozeni.OkresTxt;
-                            narOkresKod = (GInt32)mistoNarozeni.OkresKod;
-                            narMistoKod = (GInt32)mistoNarozeni.MistoKod;
+                            narMistoTxt = mistoNarozeni.MistoTxt;
+                            narOkresTxt = mistoNarozeni.OkresTxt;
+                            narOkresKod = mistoNarozeni.OkresKod;
+                            narMistoKod = mistoNarozeni.MistoKod;
                         }
                         else
                         {
                             MistoNarozeniTypeMistoNarozeniSvet mistoNarozeni = (MistoNarozeniTypeMistoNarozeniSvet)osoba.MistoNarozeni.Item;
 
-                            narMistoTxt = (GString)mistoNarozeni.MistoTxt;
-                            narStatKod = (GInt32)mistoNarozeni.StatKod;
-                            narStatTxt = (GString)mistoNarozeni.StatTxt;
+                            narMistoTxt = mistoNarozeni.MistoTxt;
+                            narStatKod = mistoNarozeni.StatKod;
+                            narStatTxt = mistoNarozeni.StatTxt;
                         }
                     }
                 }
@@ -107,8 +107,8 @@ namespace Telvovio.Isep.Server
                 // so they are passed as nulls. The flag column is 0 here.
                 dataSet.Ispsoso.AddIspsosoRow(zpravaIsep, porOsoba, aifoTxt, osoba.Jmeno, osoba.Prijmeni, osoba.RodnePrijmeni,
                     rodneCislo, datumNarozeni, narOkresTxt, narOkresKod, narMistoKod, narMistoTxt, narStatKod, narStatTxt, 
-                    (GInt32)osoba.Obcanstvi.StatKodCSU, (GString)osoba.Obcanstvi.StatTxt, GInt16.Null, GDateTime.Null,
-                    GString.Null, (GInt16)0, GInt32.Null, GString.Null, GString.Null, 
+                    osoba.Obcanstvi.StatKodCSU, osoba.Obcanstvi.StatTxt, GInt16.Null, GDateTime.Null,
+                    GString.Null, 0, GInt32.Null, GString.Null, GString.Null, 
                     GString.Null, GString.Null, GString.Null, GString.Null, GString.Null, GString.Null, GInt32.Null, GString.Null);
             }
             else if (rs.Osoba.Item is OsobaOpisTypeOsobaPravnicka)
@@ -128,11 +128,11 @@ namespace Telvovio.Isep.Server
                 // Without a registered seat, every seat column stays null.
                 if (osoba.SidloOsoby != null)
                 {
-                    sidloObec = (GString)osoba.SidloOsoby.SidloObec;
-                    sidloUlice = (GString)osoba.SidloOsoby.SidloUlice;
-                    sidloCisloPopisne = (GString)osoba.SidloOsoby.SidloCisloPopisne;
-                    sidloCisloOrientacni = (GString)osoba.SidloOsoby.SidloCisloOrientacni;
-                    sidloCisloOrientacniPismeno = (GString)osoba.SidloOsoby.SidloCisloOrientacniPismeno;
+                    sidloObec = osoba.SidloOsoby.SidloObec;
+                    sidloUlice = osoba.SidloOsoby.SidloUlice;
+                    sidloCisloPopisne = osoba.SidloOsoby.SidloCisloPopisne;
+                    sidloCisloOrientacni = osoba.SidloOsoby.SidloCisloOrientacni;
+                    sidloCisloOrientacniPismeno = osoba.SidloOsoby.SidloCisloOrientacniPismeno;
 
                     // The seat item holds either a plain address text or XML. The element name
                     // decides which column receives it, and the other column stays null.
@@ -146,16 +146,16 @@ namespace Telvovio.Isep.Server
                             break;
                     }
 
-                    sidloStatKod = (GInt32)osoba.SidloOsoby.SidloStatKod;
-                    sidloStatTxt = (GString)osoba.SidloOsoby.SidloStatTxt;
+                    sidloStatKod = osoba.SidloOsoby.SidloStatKod;
+                    sidloStatTxt = osoba.SidloOsoby.SidloStatTxt;
                 }
 
                 // Physical-person columns are null here. The flag column is 1, and the company id
                 // and name fill the legal-person columns.
                 dataSet.Ispsoso.AddIspsosoRow(zpravaIsep, porOsoba, aifoTxt, GString.Null, GString.Null, GString.Null, GString.Null,
                     GDateTime.Null, GString.Null, GInt32.Null, GInt32.Null, GString.Null, GInt32.Null, GString.Null, GInt32.Null,
-                    GString.Null, GInt16.Null, GDateTime.Null, GString.Null, (GInt16)1, (GInt32)osoba.Ico,
-                    (GString)osoba.NazevOsoby, sidloObec, sidloUlice, sidloCisloPopisne, sidloCisloOrientacni,
+                    GString.Null, GInt16.Null, GDateTime.Null, GString.Null, 1, osoba.Ico,
+                    osoba.NazevOsoby, sidloObec, sidloUlice, sidloCisloPopisne, sidloCisloOrientacni,
                     sidloCisloOrientacniPismeno, sidloAdresaTxt, sidloXml, sidloStatKod, sidloStatTxt);
             }
 
@@ -197,24 +197,24 @@ namespace Telvovio.Isep.Server
                         // carry a reference number. The block and order kinds leave it null and
                         // fill the official's name and id instead.
                         typOrg = 20;
-                        oznaceniOrg = (GString)oprestupek.SpravniOrgan.OznaceniOrganu;
-                        sidloOrg = (GString)oprestupek.SpravniOrgan.Sidlo;
-                        cisloJednaciOrg = (GString)oprestupek.SpravniOrgan.CisloJednaci;
-                        datVydRozhodnuti = (GDateTime)oprestupek.SpravniOrgan.DatumVydaniRozhodnuti;
-                        datPravMoci = (GDateTime)oprestupek.SpravniOrgan.DatumNabytiPravniMoci;
+                        oznaceniOrg = oprestupek.SpravniOrgan.OznaceniOrganu;
+                        sidloOrg = oprestupek.SpravniOrgan.Sidlo;
+                        cisloJednaciOrg = oprestupek.SpravniOrgan.CisloJednaci;
+                        datVydRozhodnuti = oprestupek.SpravniOrgan.DatumVydaniRozhodnuti;
+                        datPravMoci = oprestupek.SpravniOrgan.DatumNabytiPravniMoci;
                     }
                     else if (oprestupek.BlokoveRizeni != null)
                     {
                         // In block proceedings the imposition date stands in for the decision
                         // date, and the same happens in order proceedings.
                         typOrg = 10;
-                        oznaceniOrg = (GString)oprestupek.BlokoveRizeni.OznaceniOrganu;
-                        sidloOrg = (GString)oprestupek.BlokoveRizeni.Sidlo;
-                        datVydRozhodnuti = (GDateTime)oprestupek.BlokoveRizeni.DatumUlozeni;
-                        datPravMoci = (GDateTime)oprestupek.BlokoveRizeni.DatumPravniMoci;
-                        jmenoUredniku = (GString)oprestupek.BlokoveRizeni.Urednik.Jmeno;
-                        prijmeniUredniku = (GString)oprestupek.BlokoveRizeni.Urednik.Prijmeni;
-                        ifoUredniku = (GString)oprestupek.BlokoveRizeni.Urednik.IdentifikacniCislo;
+                        oznaceniOrg = oprestupek.BlokoveRizeni.OznaceniOrganu;
+                        sidloOrg = oprestupek.BlokoveRizeni.Sidlo;
+                        datVydRozhodnuti = oprestupek.BlokoveRizeni.DatumUlozeni;
+                        datPravMoci = oprestupek.BlokoveRizeni.DatumPravniMoci;
+                        jmenoUredniku = oprestupek.BlokoveRizeni.Urednik.Jmeno;
+                        prijmeniUredniku = oprestupek.BlokoveRizeni.Urednik.Prijmeni;
+                        ifoUredniku = oprestupek.BlokoveRizeni.Urednik.IdentifikacniCislo;
 
                         // Only block proceedings can set the paid flag. For every other kind it
                         // stays 0, and it also stays 0 when the paid value is false or missing.
@@ -233,7 +233,7 @@ namespace Telvovio.Isep.Server
                             {
                                 poradiBlk++;
 
-                                dataSet.Ispsblk.AddIspsblkRow(zpravaIsep, porOsoba, poradiOrg, poradiBlk, (GString)id,
+                                dataSet.Ispsblk.AddIspsblkRow(zpravaIsep, porOsoba, poradiOrg, poradiBlk, id,
                                     GInt16.Null, GDateTime.Null, GString.Null);
                             }
                         }
@@ -241,13 +241,13 @@ namespace Telvovio.Isep.Server
                     else if (oprestupek.PrikazniRizeni != null)
                     {
                         typOrg = 90;
-                        oznaceniOrg = (GString)oprestupek.PrikazniRizeni.OznaceniOrganu;
-                        sidloOrg = (GString)oprestupek.PrikazniRizeni.Sidlo;
-                        datVydRozhodnuti = (GDateTime)oprestupek.PrikazniRizeni.DatumUlozeni;
-                        datPravMoci = (GDateTime)oprestupek.PrikazniRizeni.DatumPravniMoci;
-                        jmenoUredniku = (GString)oprestupek.PrikazniRizeni.Urednik.Jmeno;
-                        prijmeniUredniku = (GString)oprestupek.PrikazniRizeni.Urednik.Prijmeni;
-                        ifoUredniku = (GString)oprestupek.PrikazniRizeni.Urednik.IdentifikacniCislo;
+                        oznaceniOrg = oprestupek.PrikazniRizeni.OznaceniOrganu;
+                        sidloOrg = oprestupek.PrikazniRizeni.Sidlo;
+                        datVydRozhodnuti = oprestupek.PrikazniRizeni.DatumUlozeni;
+                        datPravMoci = oprestupek.PrikazniRizeni.DatumPravniMoci;
+                        jmenoUredniku = oprestupek.PrikazniRizeni.Urednik.Jmeno;
+                        prijmeniUredniku = oprestupek.PrikazniRizeni.Urednik.Prijmeni;
+                        ifoUredniku = oprestupek.PrikazniRizeni.Urednik.IdentifikacniCislo;
 
                         //
                         //PrikazovyBlokCislo
@@ -262,7 +262,7 @@ namespace Telvovio.Isep.Server
                             {
                                 poradiBlk++;
 
-                                dataSet.Ispsblk.AddIspsblkRow(zpravaIsep, porOsoba, poradiOrg, poradiBlk, (GString)id,
+                                dataSet.Ispsblk.AddIspsblkRow(zpravaIsep, porOsoba, poradiOrg, poradiBlk, id,
                                     GInt16.Null, GDateTime.Null, GString.Null);
                             }
                         }
@@ -270,47 +270,47 @@ namespace Telvovio.Isep.Server
                     else if (oprestupek.OdvolaciOrgan != null)
                     {
                         typOrg = 30;
-                        oznaceniOrg = (GString)oprestupek.OdvolaciOrgan.OznaceniOrganu;
-                        sidloOrg = (GString)oprestupek.OdvolaciOrgan.Sidlo;
-                        cisloJednaciOrg = (GString)oprestupek.OdvolaciOrgan.CisloJednaci;
-                        datVydRozhodnuti = (GDateTime)oprestupek.OdvolaciOrgan.DatumVydaniRozhodnuti;
-                        datPravMoci = (GDateTime)oprestupek.OdvolaciOrgan.DatumNabytiPravniMoci;
+                        oznaceniOrg = oprestupek.OdvolaciOrgan.OznaceniOrganu;
+                        sidloOrg = oprestupek.OdvolaciOrgan.Sidlo;
+                        cisloJednaciOrg = oprestupek.OdvolaciOrgan.CisloJednaci;
+                        datVydRozhodnuti = oprestupek.OdvolaciOrgan.DatumVydaniRozhodnuti;
+                        datPravMoci = oprestupek.OdvolaciOrgan.DatumNabytiPravniMoci;
                     }
                     else if (oprestupek.PrezkumnyOrgan != null)
                     {
                         typOrg = 40;
-                        oznaceniOrg = (GString)oprestupek.PrezkumnyOrgan.OznaceniOrganu;
-                        sidloOrg = (GString)oprestupek.PrezkumnyOrgan.Sidlo;
-                        cisloJednaciOrg = (GString)oprestupek.PrezkumnyOrgan.CisloJednaci;
-                        datVydRozhodnuti = (GDateTime)oprestupek.PrezkumnyOrgan.DatumVydaniRozhodnuti;
-                        datPravMoci = (GDateTime)oprestupek.PrezkumnyOrgan.DatumNabytiPravniMoci;
+                        oznaceniOrg = oprestupek.PrezkumnyOrgan.OznaceniOrganu;
+                        sidloOrg = oprestupek.PrezkumnyOrgan.Sidlo;
+                        cisloJednaciOrg = oprestupek.PrezkumnyOrgan.CisloJednaci;
+                        datVydRozhodnuti = oprestupek.PrezkumnyOrgan.DatumVydaniRozhodnuti;
+                        datPravMoci = oprestupek.PrezkumnyOrgan.DatumNabytiPravniMoci;
                     }
                     else if (oprestupek.ObnovaRizeniOrgan != null)
                     {
                         typOrg = 50;
-                        oznaceniOrg = (GString)oprestupek.ObnovaRizeniOrgan.OznaceniOrganu;
-                        sidloOrg = (GString)oprestupek.ObnovaRizeniOrgan.Sidlo;
-                        cisloJednaciOrg = (GString)oprestupek.ObnovaRizeniOrgan.CisloJednaci;
-                        datVydRozhodnuti = (GDateTime)oprestupek.ObnovaRizeniOrgan.DatumVydaniRozhodnuti;
-                        datPravMoci = (GDateTime)oprestupek.ObnovaRizeniOrgan.DatumNabytiPravniMoci;
+                        oznaceniOrg = oprestupek.ObnovaRizeniOrgan.OznaceniOrganu;
+                        sidloOrg = oprestupek.ObnovaRizeniOrgan.Sidlo;
+                        cisloJednaciOrg = oprestupek.ObnovaRizeniOrgan.CisloJednaci;
+                        datVydRozhodnuti = oprestupek.ObnovaRizeniOrgan.DatumVydaniRozhodnuti;
+                        datPravMoci = oprestupek.ObnovaRizeniOrgan.DatumNabytiPravniMoci;
                     }
                     else if (oprestupek.Zaloba != null)
                     {
                         typOrg = 60;
-                        oznaceniOrg = (GString)oprestupek.Zaloba.OznaceniOrganu;
-                        sidloOrg = (GString)oprestupek.Zaloba.Sidlo;
-                        cisloJednaciOrg = (GString)oprestupek.Zaloba.CisloJednaci;
-                        datVydRozhodnuti = (GDateTime)oprestupek.Zaloba.DatumVydaniRozhodnuti;
-                        datPravMoci = (GDateTime)oprestupek.Zaloba.DatumNabytiPravniMoci;
+                        oznaceniOrg = oprestupek.Zaloba.OznaceniOrganu;
+                        sidloOrg = oprestupek.Zaloba.Sidlo;
+                        cisloJednaciOrg = oprestupek.Zaloba.CisloJednaci;
+                        datVydRozhodnuti = oprestupek.Zaloba.DatumVydaniRozhodnuti;
+                        datPravMoci = oprestupek.Zaloba.DatumNabytiPravniMoci;
                     }
                     else if (oprestupek.RozhodnutiOdklad != null)
                     {
                         typOrg = 70;
-                        oznaceniOrg = (GString)oprestupek.RozhodnutiOdklad.OznaceniOrganu;
-                        sidloOrg = (GString)oprestupek.RozhodnutiOdklad.Sidlo;
-                        cisloJednaciOrg = (GString)oprestupek.RozhodnutiOdklad.CisloJednaci;
-                        datVydRozhodnuti = (GDateTime)oprestupek.RozhodnutiOdklad.DatumVydaniRozhodnuti;
-                        datPravMoci = (GDateTime)oprestupek.RozhodnutiOdklad.DatumNabytiPravniMoci;
+                        oznaceniOrg = oprestupek.RozhodnutiOdklad.OznaceniOrganu;
+                        sidloOrg = oprestupek.RozhodnutiOdklad.Sidlo;
+                        cisloJednaciOrg = oprestupek.RozhodnutiOdklad.CisloJednaci;
+                        datVydRozhodnuti = oprestupek.RozhodnutiOdklad.DatumVydaniRozhodnuti;
+                        datPravMoci = oprestupek.RozhodnutiOdklad.DatumNabytiPravniMoci;
                     }
                     else
                         bIsOrg = false;
@@ -369,19 +369,19 @@ namespace Telvovio.Isep.Server
                 // keeps a default 0 from being stored as a real subsection.
                 GInt16 odstavec = GInt16.Null;
                 if (pKval.OdstavecParagrafuSpecified)
-                    odstavec = (GInt16)pKval.OdstavecParagrafu;
+                    odstavec = pKval.OdstavecParagrafu;
 
                 // The fault form code defaults to 10. Neumysln maps to 20 and Kvalifikace to 30, and
                 // any other form keeps 10.
                 GInt16 typZav = new GInt16(10);
                 if (pKval.FormaZavineni == KvalifikacePrestupkuTypeFormaZavineni.Neumysln)
-                    typZav = (GInt16)20;
+                    typZav = 20;
                 if (pKval.FormaZavineni == KvalifikacePrestupkuTypeFormaZavineni.Kvalifikace)
-                    typZav = (GInt16)30;
+                    typZav = 30;
 
-                ds.Ispspar.AddIspsparRow(zpravaIsep, porOso, porOrg, poradiPar, (GString)pKval.ZakonPrestupku,
-                    (GString)pKval.CisloParagrafu, odstavec, (GString)pKval.PismenoOdstavce, typZav, GInt16.Null,
-                    GDateTime.Null, GString.Null, (GString)pKval.NovelaZakonPrestupku, (GString)pKval.BodPismene);
+                ds.Ispspar.AddIspsparRow(zpravaIsep, porOso, porOrg, poradiPar, pKval.ZakonPrestupku,
+                    pKval.CisloParagrafu, odstavec, pKval.PismenoOdstavce, typZav, GInt16.Null,
+                    GDateTime.Null, GString.Null, pKval.NovelaZakonPrestupku, pKval.BodPismene);
             }
         }
 
@@ -425,27 +425,27 @@ namespace Telvovio.Isep.Server
                 {
                     typSankce = new GInt16(20);
                     SankceTypePokuta sankce = snk.Item as SankceTypePokuta;
-                    castka = (GDecimal)sankce.Castka;
-                    mena = (GString)sankce.Mena;
+                    castka = sankce.Castka;
+                    mena = sankce.Mena;
 
                     // An amnesty date is stored only when the reply marks it as specified and it
                     // lies after the minimum date. Otherwise it stays null.
                     if (sankce.AmnestieDatumSpecified == true && sankce.AmnestieDatum > GDateTime.MinValue)
-                        amnestieDatum = (GDateTime)sankce.AmnestieDatum;
+                        amnestieDatum = sankce.AmnestieDatum;
                 }
                 if (snk.Item is SankceTypeNapomenuti)
                 {
                     typSankce = new GInt16(10);
                     SankceTypeNapomenuti sankce = snk.Item as SankceTypeNapomenuti;
                     if (sankce.AmnestieDatumSpecified == true && sankce.AmnestieDatum > GDateTime.MinValue)
-                        amnestieDatum = (GDateTime)sankce.AmnestieDatum;
+                        amnestieDatum = sankce.AmnestieDatum;
                 }
                 if (snk.Item is SankceTypeZakazCinnosti)
                 {
                     typSankce = new GInt16(30);
                     SankceTypeZakazCinnosti sankce = snk.Item as SankceTypeZakazCinnosti;
-                    druhZakazu = (GString)sankce.DruhZakazu;
-                    pocetJednotek = (GInt16)sankce.PocetJednotek;
+                    druhZakazu = sankce.DruhZakazu;
+                    pocetJednotek = sankce.PocetJednotek;
                     // The unit count and the time unit kind are read together. The count means
                     // nothing without its unit.
                     casovyUdajTyp = getCasovyUdajInt(sankce.TypCasovehoUdaje);
@@ -453,69 +453,69 @@ namespace Telvovio.Isep.Server
                     // The end date and the date from which enforcement was waived are each stored
                     // only when marked as specified.
                     if (sankce.DatumUkonceniSpecified == true)
-                        datumUkonceni = (GDateTime)sankce.DatumUkonceni;
+                        datumUkonceni = sankce.DatumUkonceni;
 
                     if (sankce.UpustenoOdVykonuDatumSpecified == true)
-                        upustenoOdVykonuDatum = (GDateTime)sankce.UpustenoOdVykonuDatum;
+                        upustenoOdVykonuDatum = sankce.UpustenoOdVykonuDatum;
 
                     if (sankce.AmnestieDatumSpecified == true && sankce.AmnestieDatum > GDateTime.MinValue)
-                        amnestieDatum = (GDateTime)sankce.AmnestieDatum;
+                        amnestieDatum = sankce.AmnestieDatum;
                 }
                 if (snk.Item is SankceTypePropadnutiVeci)
                 {
                     typSankce = new GInt16(40);
                     SankceTypePropadnutiVeci sankce = snk.Item as SankceTypePropadnutiVeci;
                     if (sankce.AmnestieDatumSpecified == true && sankce.AmnestieDatum > GDateTime.MinValue)
-                        amnestieDatum = (GDateTime)sankce.AmnestieDatum;
+                        amnestieDatum = sankce.AmnestieDatum;
                 }
                 if (snk.Item is SankceTypeZakazPobytu)
                 {
                     typSankce = new GInt16(50);
                     SankceTypeZakazPobytu sankce = snk.Item as SankceTypeZakazPobytu;
-                    mistoZakazu = (GString)sankce.MistoZakazu;
-                    pocetJednotek = (GInt16)sankce.PocetJednotek;
+                    mistoZakazu = sankce.MistoZakazu;
+                    pocetJednotek = sankce.PocetJednotek;
                     casovyUdajTyp = getCasovyUdajInt(sankce.TypCasovehoUdaje);
 
                     if (sankce.DatumUkonceniSpecified == true)
-                        datumUkonceni = (GDateTime)sankce.DatumUkonceni;
+                        datumUkonceni = sankce.DatumUkonceni;
 
                     if (sankce.UpustenoOdVykonuDatumSpecified == true)
-                        upustenoOdVykonuDatum = (GDateTime)sankce.UpustenoOdVykonuDatum;
+                        upustenoOdVykonuDatum = sankce.UpustenoOdVykonuDatum;
 
                     if (sankce.AmnestieDatumSpecified == true && sankce.AmnestieDatum > GDateTime.MinValue)
-                        amnestieDatum = (GDateTime)sankce.AmnestieDatum;
+                        amnestieDatum = sankce.AmnestieDatum;
                 }
                 if (snk.Item is SankceTypeUpusteniOdUlozeni)
                 {
                     typSankce = new GInt16(60);
                     SankceTypeUpusteniOdUlozeni sankce = snk.Item as SankceTypeUpusteniOdUlozeni;
                     if (sankce.AmnestieDatumSpecified == true && sankce.AmnestieDatum > GDateTime.MinValue)
-                        amnestieDatum = (GDateTime)sankce.AmnestieDatum;
+                        amnestieDatum = sankce.AmnestieDatum;
                 }
                 if (snk.Item is SankceTypeOmezujiciOpatreni)
                 {
                     typSankce = new GInt16(70);
                     SankceTypeOmezujiciOpatreni sankce = snk.Item as SankceTypeOmezujiciOpatreni;
-                    popisOpatreni = (GString)sankce.PopisOpatreni;
-                    pocetJednotek = (GInt16)sankce.PocetJednotek;
+                    popisOpatreni = sankce.PopisOpatreni;
+                    pocetJednotek = sankce.PocetJednotek;
                     casovyUdajTyp = getCasovyUdajInt(sankce.TypCasovehoUdaje);
 
                     if (sankce.AmnestieDatumSpecified == true && sankce.AmnestieDatum > GDateTime.MinValue)
-                        amnestieDatum = (GDateTime)sankce.AmnestieDatum;
+                        amnestieDatum = sankce.AmnestieDatum;
                 }
                 if (snk.Item is SankceTypeZabraniVeci)
                 {
                     typSankce = new GInt16(80);
                     SankceTypeZabraniVeci sankce = snk.Item as SankceTypeZabraniVeci;
                     if (sankce.AmnestieDatumSpecified == true && sankce.AmnestieDatum > GDateTime.MinValue)
-                        amnestieDatum = (GDateTime)sankce.AmnestieDatum;
+                        amnestieDatum = sankce.AmnestieDatum;
                 }
                 if (snk.Item is SankceTypeDutka)
                 {
                     typSankce = new GInt16(90);
                     SankceTypeDutka sankce = snk.Item as SankceTypeDutka;
                     if (sankce.AmnestieDatumSpecified == true && sankce.AmnestieDatum > GDateTime.MinValue)
-                        amnestieDatum = (GDateTime)sankce.AmnestieDatum;
+                        amnestieDatum = sankce.AmnestieDatum;
                 }
                 if (snk.Item is SankceTypeZakazNakupu)
                 {
@@ -523,9 +523,9 @@ namespace Telvovio.Isep.Server
                     SankceTypeZakazNakupu sankce = snk.Item as SankceTypeZakazNakupu;
 
                     if (sankce.AmnestieDatumSpecified == true && sankce.AmnestieDatum > GDateTime.MinValue)
-                        amnestieDatum = (GDateTime)sankce.AmnestieDatum;
+                        amnestieDatum = sankce.AmnestieDatum;
 
-                    pocetJednotek = (GInt16)sankce.PocetJednotek;
+                    pocetJednotek = sankce.PocetJednotek;
                     casovyUdajTyp = getCasovyUdajInt(sankce.TypCasovehoUdaje);
                 }
                 if (snk.Item is SankceTypeUmisteniSamovazba)
@@ -534,9 +534,9 @@ namespace Telvovio.Isep.Server
                     SankceTypeUmisteniSamovazba sankce = snk.Item as SankceTypeUmisteniSamovazba;
 
                     if (sankce.AmnestieDatumSpecified == true && sankce.AmnestieDatum > GDateTime.MinValue)
-                        amnestieDatum = (GDateTime)sankce.AmnestieDatum;
+                        amnestieDatum = sankce.AmnestieDatum;
 
-                    pocetJednotek = (GInt16)sankce.PocetJednotek;
+                    pocetJednotek = sankce.PocetJednotek;
                     casovyUdajTyp = getCasovyUdajInt(sankce.TypCasovehoUdaje);
                 }
                 if (snk.Item is SankceTypeSnizeniKapesneho)
@@ -545,20 +545,20 @@ namespace Telvovio.Isep.Server
                     SankceTypeSnizeniKapesneho sankce = snk.Item as SankceTypeSnizeniKapesneho;
 
                     if (sankce.AmnestieDatumSpecified == true && sankce.AmnestieDatum > GDateTime.MinValue)
-                        amnestieDatum = (GDateTime)sankce.AmnestieDatum;
+                        amnestieDatum = sankce.AmnestieDatum;
 
-                    pocetJednotek = (GInt16)sankce.PocetJednotek;
+                    pocetJednotek = sankce.PocetJednotek;
                     casovyUdajTyp = getCasovyUdajInt(sankce.TypCasovehoUdaje);
                     // This kind carries both a time span and an amount with currency, so both
                     // groups of columns are filled.
-                    castka = (GDecimal)sankce.Castka;
-                    mena = (GString)sankce.Mena;
+                    castka = sankce.Castka;
+                    mena = sankce.Mena;
 
                     if (sankce.DatumUkonceniSpecified == true)
-                        datumUkonceni = (GDateTime)sankce.DatumUkonceni;
+                        datumUkonceni = sankce.DatumUkonceni;
 
                     if (sankce.UpustenoOdVykonuDatumSpecified == true)
-                        upustenoOdVykonuDatum = (GDateTime)sankce.UpustenoOdVykonuDatum;
+                        upustenoOdVykonuDatum = sankce.UpustenoOdVykonuDatum;
                 }
                 if (snk.Item is SankceTypeZakazPrijetiBalicku)
                 {
@@ -566,7 +566,7 @@ namespace Telvovio.Isep.Server
                     SankceTypeZakazPrijetiBalicku sankce = snk.Item as SankceTypeZakazPrijetiBalicku;
 
                     if (sankce.AmnestieDatumSpecified == true && sankce.AmnestieDatum > GDateTime.MinValue)
-                        amnestieDatum = (GDateTime)sankce.AmnestieDatum;
+                        amnestieDatum = sankce.AmnestieDatum;
                 }
                 if (snk.Item is SankceTypeUmisteniDoUzavrenehoOddeleni)
                 {
@@ -574,16 +574,16 @@ namespace Telvovio.Isep.Server
                     SankceTypeUmisteniDoUzavrenehoOddeleni sankce = snk.Item as SankceTypeUmisteniDoUzavrenehoOddeleni;
 
                     if (sankce.AmnestieDatumSpecified == true && sankce.AmnestieDatum > GDateTime.MinValue)
-                        amnestieDatum = (GDateTime)sankce.AmnestieDatum;
+                        amnestieDatum = sankce.AmnestieDatum;
 
-                    pocetJednotek = (GInt16)sankce.PocetJednotek;
+                    pocetJednotek = sankce.PocetJednotek;
                     casovyUdajTyp = getCasovyUdajInt(sankce.TypCasovehoUdaje);
 
                     if (sankce.DatumUkonceniSpecified == true)
-                        datumUkonceni = (GDateTime)sankce.DatumUkonceni;
+                        datumUkonceni = sankce.DatumUkonceni;
 
                     if (sankce.UpustenoOdVykonuDatumSpecified == true)
-                        upustenoOdVykonuDatum = (GDateTime)sankce.UpustenoOdVykonuDatum;
+                        upustenoOdVykonuDatum = sankce.UpustenoOdVykonuDatum;
                 }
                 if (snk.Item is SankceTypeCelodenniUmisteniDoUzavrenehoOddeleni)
                 {
@@ -591,16 +591,16 @@ namespace Telvovio.Isep.Server
                     SankceTypeCelodenniUmisteniDoUzavrenehoOddeleni sankce = snk.Item as SankceTypeCelodenniUmisteniDoUzavrenehoOddeleni;
 
                     if (sankce.AmnestieDatumSpecified == true && sankce.AmnestieDatum > GDateTime.MinValue)
-                        amnestieDatum = (GDateTime)sankce.AmnestieDatum;
+                        amnestieDatum = sankce.AmnestieDatum;
 
-                    pocetJednotek = (GInt16)sankce.PocetJednotek;
+                    pocetJednotek = sankce.PocetJednotek;
                     casovyUdajTyp = getCasovyUdajInt(sankce.TypCasovehoUdaje);
 
                     if (sankce.DatumUkonceniSpecified == true)
-                        datumUkonceni = (GDateTime)sankce.DatumUkonceni;
+                        datumUkonceni = sankce.DatumUkonceni;
 
                     if (sankce.UpustenoOdVykonuDatumSpecified == true)
-                        upustenoOdVykonuDatum = (GDateTime)sankce.UpustenoOdVykonuDatum;
+                        upustenoOdVykonuDatum = sankce.UpustenoOdVykonuDatum;
                 }
                 if (snk.Item is SankceTypeOdnetiVyhodZOdmeny)
                 {
@@ -608,7 +608,7 @@ namespace Telvovio.Isep.Server
                     SankceTypeOdnetiVyhodZOdmeny sankce = snk.Item as SankceTypeOdnetiVyhodZOdmeny;
 
                     if (sankce.AmnestieDatumSpecified == true && sankce.AmnestieDatum > GDateTime.MinValue)
-                        amnestieDatum = (GDateTime)sankce.AmnestieDatum;
+                        amnestieDatum = sankce.AmnestieDatum;
                 }
                 if (snk.Item is SankceTypeSnizeniTarifu)
                 {
@@ -616,18 +616,18 @@ namespace Telvovio.Isep.Server
                     SankceTypeSnizeniTarifu sankce = snk.Item as SankceTypeSnizeniTarifu;
 
                     if (sankce.AmnestieDatumSpecified == true && sankce.AmnestieDatum > GDateTime.MinValue)
-                        amnestieDatum = (GDateTime)sankce.AmnestieDatum;
+                        amnestieDatum = sankce.AmnestieDatum;
 
-                    pocetJednotek = (GInt16)sankce.PocetJednotek;
+                    pocetJednotek = sankce.PocetJednotek;
                     casovyUdajTyp = getCasovyUdajInt(sankce.TypCasovehoUdaje);
-                    castka = (GDecimal)sankce.Castka;
-                    mena = (GString)sankce.Mena;
+                    castka = sankce.Castka;
+                    mena = sankce.Mena;
 
                     if (sankce.DatumUkonceniSpecified == true)
-                        datumUkonceni = (GDateTime)sankce.DatumUkonceni;
+                        datumUkonceni = sankce.DatumUkonceni;
 
                     if (sankce.UpustenoOdVykonuDatumSpecified == true)
-                        upustenoOdVykonuDatum = (GDateTime)sankce.UpustenoOdVykonuDatum;
+                        upustenoOdVykonuDatum = sankce.UpustenoOdVykonuDatum;
                 }
                 if (snk.Item is SankceTypeOdnetiMedaile)
                 {
@@ -635,7 +635,7 @@ namespace Telvovio.Isep.Server
                     SankceTypeOdnetiMedaile sankce = snk.Item as SankceTypeOdnetiMedaile;
 
                     if (sankce.AmnestieDatumSpecified == true && sankce.AmnestieDatum > GDateTime.MinValue)
-                        amnestieDatum = (GDateTime)sankce.AmnestieDatum;
+                        amnestieDatum = sankce.AmnestieDatum;
                 }
                 if (snk.Item is SankceTypeOdnetiHodnosti)
                 {
@@ -643,7 +643,7 @@ namespace Telvovio.Isep.Server
                     SankceTypeOdnetiHodnosti sankce = snk.Item as SankceTypeOdnetiHodnosti;
 
                     if (sankce.AmnestieDatumSpecified == true && sankce.AmnestieDatum > GDateTime.MinValue)
-                        amnestieDatum = (GDateTime)sankce.AmnestieDatum;
+                        amnestieDatum = sankce.AmnestieDatum;
                 }
                 if (snk.Item is SankceTypeVerejnaDutka)
                 {
@@ -651,7 +651,7 @@ namespace Telvovio.Isep.Server
                     SankceTypeVerejnaDutka sankce = snk.Item as SankceTypeVerejnaDutka;
 
                     if (sankce.AmnestieDatumSpecified == true && sankce.AmnestieDatum > GDateTime.MinValue)
-                        amnestieDatum = (GDateTime)sankce.AmnestieDatum;
+                        amnestieDatum = sankce.AmnestieDatum;
                 }
                 if (snk.Item is SankceTypeOdnetiOsobniVyhody)
                 {
@@ -659,7 +659,7 @@ namespace Telvovio.Isep.Server
                     SankceTypeOdnetiOsobniVyhody sankce = snk.Item as SankceTypeOdnetiOsobniVyhody;
 
                     if (sankce.AmnestieDatumSpecified == true && sankce.AmnestieDatum > GDateTime.MinValue)
-                        amnestieDatum = (GDateTime)sankce.AmnestieDatum;
+                        amnestieDatum = sankce.AmnestieDatum;
                 }
                 if (snk.Item is SankceTypeOdnetiMoznostiUcasti)
                 {
@@ -667,7 +667,7 @@ namespace Telvovio.Isep.Server
                     SankceTypeOdnetiMoznostiUcasti sankce = snk.Item as SankceTypeOdnetiMoznostiUcasti;
 
                     if (sankce.AmnestieDatumSpecified == true && sankce.AmnestieDatum > GDateTime.MinValue)
-                        amnestieDatum = (GDateTime)sankce.AmnestieDatum;
+                        amnestieDatum = sankce.AmnestieDatum;
                 }
                 if (snk.Item is SankceTypePropadnutiNahradniHodnoty)
                 {
@@ -675,7 +675,7 @@ namespace Telvovio.Isep.Server
                     SankceTypePropadnutiNahradniHodnoty sankce = snk.Item as SankceTypePropadnutiNahradniHodnoty;
 
                     if (sankce.AmnestieDatumSpecified == true && sankce.AmnestieDatum > GDateTime.MinValue)
-                        amnestieDatum = (GDateTime)sankce.AmnestieDatum;
+                        amnestieDatum = sankce.AmnestieDatum;
                 }
                 if (snk.Item is SankceTypeZverejneniRozhodnutiOPrestupku)
                 {
@@ -683,13 +683,13 @@ namespace Telvovio.Isep.Server
                     SankceTypeZverejneniRozhodnutiOPrestupku sankce = snk.Item as SankceTypeZverejneniRozhodnutiOPrestupku;
 
                     if (sankce.AmnestieDatumSpecified == true && sankce.AmnestieDatum > GDateTime.MinValue)
-                        amnestieDatum = (GDateTime)sankce.AmnestieDatum;
+                        amnestieDatum = sankce.AmnestieDatum;
 
-                    pocetJednotek = (GInt16)sankce.PocetJednotek;
+                    pocetJednotek = sankce.PocetJednotek;
                     casovyUdajTyp = getCasovyUdajInt(sankce.TypCasovehoUdaje);
                     
                     if (sankce.DatumUkonceniSpecified == true)
-                        datumUkonceni = (GDateTime)sankce.DatumUkonceni;
+                        datumUkonceni = sankce.DatumUkonceni;
                 }
                 if (snk.Item is SankceTypeUpusteniOdUlozeniSpravnihoTrestu)
                 {
@@ -698,7 +698,7 @@ namespace Telvovio.Isep.Server
                         SankceTypeUpusteniOdUlozeniSpravnihoTrestu;
 
                     if (sankce.AmnestieDatumSpecified == true && sankce.AmnestieDatum > GDateTime.MinValue)
-                        amnestieDatum = (GDateTime)sankce.AmnestieDatum;
+                        amnestieDatum = sankce.AmnestieDatum;
                 }
                 if (snk.Item is SankceTypePodmineneUpusteniOdUlozeniSpravnihoTrestu)
                 {
@@ -707,9 +707,9 @@ namespace Telvovio.Isep.Server
                         SankceTypePodmineneUpusteniOdUlozeniSpravnihoTrestu;
 
                     if (sankce.AmnestieDatumSpecified == true && sankce.AmnestieDatum > GDateTime.MinValue)
-                        amnestieDatum = (GDateTime)sankce.AmnestieDatum;
+                        amnestieDatum = sankce.AmnestieDatum;
 
-                    pocetJednotek = (GInt16)sankce.PocetJednotek;
+                    pocetJednotek = sankce.PocetJednotek;
                     casovyUdajTyp = getCasovyUdajInt(sankce.TypCasovehoUdaje);
                 }
                 if (snk.Item is SankceTypeZabraniNahradniHodnoty)
@@ -718,7 +718,7 @@ namespace Telvovio.Isep.Server
                     SankceTypeZabraniNahradniHodnoty sankce = snk.Item as SankceTypeZabraniNahradniHodnoty;
 
                     if (sankce.AmnestieDatumSpecified == true && sankce.AmnestieDatum > GDateTime.MinValue)
-                        amnestieDatum = (GDateTime)sankce.AmnestieDatum;
+                        amnestieDatum = sankce.AmnestieDatum;
                 }
                 if (snk.Item is SankceTypePropadnutiZbraneNeboStreliva)
                 {
@@ -727,7 +727,7 @@ namespace Telvovio.Isep.Server
                         SankceTypePropadnutiZbraneNeboStreliva;
 
                     if (sankce.AmnestieDatumSpecified == true && sankce.AmnestieDatum > GDateTime.MinValue)
-                        amnestieDatum = (GDateTime)sankce.AmnestieDatum;
+                        amnestieDatum = sankce.AmnestieDatum;
                 }
                 if (snk.Item is SankceTypeZabraniZbraneNeboStreliva)
                 {
@@ -735,7 +735,7 @@ namespace Telvovio.Isep.Server
                     SankceTypeZabraniZbraneNeboStreliva sankce = snk.Item as SankceTypeZabraniZbraneNeboStreliva;
 
                     if (sankce.AmnestieDatumSpecified == true && sankce.AmnestieDatum > GDateTime.MinValue)
-                        amnestieDatum = (GDateTime)sankce.AmnestieDatum;
+                        amnestieDatum = sankce.AmnestieDatum;
                 }
                 if (snk.Item is SankceTypeZrusenVyrokOSpravnimTrestuBezZruseniVyrokuOVine)
                 {
@@ -744,7 +744,7 @@ namespace Telvovio.Isep.Server
                         SankceTypeZrusenVyrokOSpravnimTrestuBezZruseniVyrokuOVine;
 
                     if (sankce.AmnestieDatumSpecified == true && sankce.AmnestieDatum > GDateTime.MinValue)
-                        amnestieDatum = (GDateTime)sankce.AmnestieDatum;
+                        amnestieDatum = sankce.AmnestieDatum;
                 }
 
                 // Columns not relevant to a sanction kind stay null. The time unit kind stays 0.

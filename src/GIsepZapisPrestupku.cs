@@ -109,7 +109,7 @@ namespace Telvovio.Isep.Server
              
             // The person is identified to the offence register by the storage id returned from the
             // mapping call, not by the identifier itself.
-            osoba.Item = ((object)ulozkaId).ToString();
+            osoba.Item = ulozkaId.ToString();
             #region priprava dat pro demo DU
             // For a DEMO licence the office, agenda and role are overwritten on the shared
             // configuration object before the request is built, so every later call that reads it

@@ -37,7 +37,7 @@ namespace Telvovio.Isep.Server
             if (config == null)
             {
                 GISEPConfigurationFactory isepConfigFactory = new GISEPConfigurationFactory();
-                config = (ISEPConfiguration)isepConfigFactory.CreateISEPGINISConfiguration();
+                config = isepConfigFactory.CreateISEPGINISConfiguration();
             }
 
             bool ridici = false;
@@ -102,7 +102,7 @@ namespace Telvovio.Isep.Server
                 // returns no data, ulozkaId stays GString.Null and the change stops unsent.
                 if (ulozkaId == GString.Null)
                     throw new GNonFatalException(25600024, 25600016);
-                osoba.Item = ((GString)ulozkaId).ToString();
+                osoba.Item = ulozkaId.ToString();
             }
             //fyzicka osoba
             else if (ds.Ispsoso[0].s_prav.BaseValue != 1)
@@ -187,7 +187,7 @@ namespace Telvovio.Isep.Server
             if (config == null)
             {
                 GISEPConfigurationFactory isepConfigFactory = new GISEPConfigurationFactory();
-                config = (ISEPConfiguration)isepConfigFactory.CreateISEPGINISConfiguration();
+                config = isepConfigFactory.CreateISEPGINISConfiguration();
             }
             // Same DEMO override as in the driver path; it has to happen before the shared
             // overload builds the request from the configuration.
@@ -254,7 +254,7 @@ namespace Telvovio.Isep.Server
             ZmenaPrestupkuVstupType rq = new ZmenaPrestupkuVstupType()
             {
                 Osoba = osoba,
-                PrestupekID = ((GString)prestupekID).ToString(),
+                PrestupekID = prestupekID.ToString(),
                 DuvodZmeny = duvodZmeny,                
                 ProvedeniZapisu = new ZmenaPrestupkuVstupTypeProvedeniZapisu()
                 {
@@ -291,8 +291,8 @@ namespace Telvovio.Isep.Server
                 }
                 //nastaveni typu blokove rizeni
                 rq.BlokoveRizeni = new BlokoveRizeniType() { 
-                    OznaceniOrganu = ((GString)ds.Ispsorg[0].oznaceni).ToString(), 
-                    Sidlo=((GString)ds.Ispsorg[0].sidlo).ToString(), 
+                    OznaceniOrganu = ds.Ispsorg[0].oznaceni.ToString(), 
+                    Sidlo=ds.Ispsorg[0].sidlo.ToString(), 
                     DatumUlozeni=ds.Ispsorg[0].dat_rozhodnuti, 
                     DatumPravniMoci=ds.Ispsorg[0].dat_prm,
                     Zaplaceno=zaplaceno,
@@ -311,8 +311,8 @@ namespace Telvovio.Isep.Server
                 //nastaveni typu prikazniho rizeni
                 rq.PrikazniRizeni = new PrikazniRizeniType()
                 {
-                    OznaceniOrganu = ((GString)ds.Ispsorg[0].oznaceni).ToString(),
-                    Sidlo = ((GString)ds.Ispsorg[0].sidlo).ToString(),
+                    OznaceniOrganu = ds.Ispsorg[0].oznaceni.ToString(),
+                    Sidlo = ds.Ispsorg[0].sidlo.ToString(),
                     DatumUlozeni = ds.Ispsorg[0].dat_rozhodnuti,
                     DatumPravniMoci = ds.Ispsorg[0].dat_prm,
                     Urednik = new PrikazniRizeniTypeUrednik() { IdentifikacniCislo = ds.Ispsorg[0].ure_cislo, Jmeno = ds.Ispsorg[0].ure_jmeno, Prijmeni = ds.Ispsorg[0].ure_prijmeni },
@@ -323,9 +323,9 @@ namespace Telvovio.Isep.Server
             {
                 //nastaveni typu spravni organ
                 rq.SpravniOrgan = new ZmenaPrestupkuVstupTypeSpravniOrgan() { 
-                    OznaceniOrganu = ((GString)ds.Ispsorg[0].oznaceni).ToString(),
-                    Sidlo = ((GString)ds.Ispsorg[0].sidlo).ToString(),
-                    CisloJednaci = ((GString)ds.Ispsorg[0].cj).ToString(),
+                    OznaceniOrganu = ds.Ispsorg[0].oznaceni.ToString(),
+                    Sidlo = ds.Ispsorg[0].sidlo.ToString(),
+                    CisloJednaci = ds.Ispsorg[0].cj.ToString(),
                     DatumVydaniRozhodnuti = ds.Ispsorg[0].dat_rozhodnuti,
                     DatumNabytiPravniMoci = ds.Ispsorg[0].dat_prm,
                 };
@@ -423,9 +423,7 @@ namespace Telvovio.Isep.Server
                         typ30.AmnestieDatumSpecified = true;
                     }
                     typ30.DruhZakazu = x.druh_zakazu;
-                    // The unit count is narrowed to short, so values above 32767 wrap around
-                    // instead of failing.
-                    typ30.PocetJednotek = (short)x.pocet_jednotek;
+                    typ30.PocetJednotek = x.pocet_jednotek;
                     // The time unit code is translated by the helper before sending.
                     typ30.TypCasovehoUdaje = isepBase.getCasovyUdaj(x.typ_udj);
                     if (!x.dat_ukonceni.IsNull)
@@ -466,7 +464,7 @@ namespace Telvovio.Isep.Server
                         typ50.DatumUkonceniSpecified = true;
                     }
                     typ50.MistoZakazu = x.misto_zakazu;
-                    typ50.PocetJednotek = (short)x.pocet_jednotek;
+                    typ50.PocetJednotek = x.pocet_jednotek;
                     typ50.TypCasovehoUdaje = isepBase.getCasovyUdaj(x.typ_udj);
                     if (!x.dat_upusteno.IsNull)
                     {
@@ -495,7 +493,7 @@ namespace Telvovio.Isep.Server
                         typ70.AmnestieDatum = x.dat_amnestie;
                         typ70.AmnestieDatumSpecified = true;
                     }
-                    typ70.PocetJednotek = (short)x.pocet_jednotek;
+                    typ70.PocetJednotek = x.pocet_jednotek;
                     typ70.PopisOpatreni = x.omez_opatreni;
                     typ70.TypCasovehoUdaje = isepBase.getCasovyUdaj(x.typ_udj);
                     sankce.Item = typ70;
@@ -531,7 +529,7 @@ namespace Telvovio.Isep.Server
                         typ100.AmnestieDatum = x.dat_amnestie;
                         typ100.AmnestieDatumSpecified = true;
                     }
-                    typ100.PocetJednotek = (short)x.pocet_jednotek;
+                    typ100.PocetJednotek = x.pocet_jednotek;
                     typ100.TypCasovehoUdaje = isepBase.getCasovyUdaj(x.typ_udj);
                     sankce.Item = typ100;
                 }
@@ -544,7 +542,7 @@ namespace Telvovio.Isep.Server
                         typ110.AmnestieDatum = x.dat_amnestie;
                         typ110.AmnestieDatumSpecified = true;
                     }
-                    typ110.PocetJednotek = (short)x.pocet_jednotek;
+                    typ110.PocetJednotek = x.pocet_jednotek;
                     typ110.TypCasovehoUdaje = isepBase.getCasovyUdaj(x.typ_udj);
                     sankce.Item = typ110;
                 }
@@ -562,7 +560,7 @@ namespace Telvovio.Isep.Server
                         typ120.DatumUkonceni = x.dat_ukonceni;
                         typ120.DatumUkonceniSpecified = true;
                     }
-                    typ120.PocetJednotek = (short)x.pocet_jednotek;
+                    typ120.PocetJednotek = x.pocet_jednotek;
                     typ120.TypCasovehoUdaje = isepBase.getCasovyUdaj(x.typ_udj);
                     if (!x.dat_upusteno.IsNull)
                     {
@@ -600,7 +598,7 @@ namespace Telvovio.Isep.Server
                         typ140.DatumUkonceni = x.dat_ukonceni;
                         typ140.DatumUkonceniSpecified = true;
                     }
-                    typ140.PocetJednotek = (short)x.pocet_jednotek;
+                    typ140.PocetJednotek = x.pocet_jednotek;
                     typ140.TypCasovehoUdaje = isepBase.getCasovyUdaj(x.typ_udj);
                     if (!x.dat_upusteno.IsNull)
                     {
@@ -623,7 +621,7 @@ namespace Telvovio.Isep.Server
                         typ150.DatumUkonceni = x.dat_ukonceni;
                         typ150.DatumUkonceniSpecified = true;
                     }
-                    typ150.PocetJednotek = (short)x.pocet_jednotek;
+                    typ150.PocetJednotek = x.pocet_jednotek;
                     typ150.TypCasovehoUdaje = isepBase.getCasovyUdaj(x.typ_udj);
                     if (!x.dat_upusteno.IsNull)
                     {
@@ -657,7 +655,7 @@ namespace Telvovio.Isep.Server
                         typ170.DatumUkonceni = x.dat_ukonceni;
                         typ170.DatumUkonceniSpecified = true;
                     }
-                    typ170.PocetJednotek = (short)x.pocet_jednotek;
+                    typ170.PocetJednotek = x.pocet_jednotek;
                     typ170.TypCasovehoUdaje = isepBase.getCasovyUdaj(x.typ_udj);
                     if (!x.dat_upusteno.IsNull)
                     {
@@ -748,7 +746,7 @@ namespace Telvovio.Isep.Server
                         typ240.DatumUkonceni = x.dat_ukonceni;
                         typ240.DatumUkonceniSpecified = true;
                     }
-                    typ240.PocetJednotek = (short)x.pocet_jednotek;
+                    typ240.PocetJednotek = x.pocet_jednotek;
                     typ240.TypCasovehoUdaje = isepBase.getCasovyUdaj(x.typ_udj);
                     sankce.Item = typ240;
                 }
@@ -772,7 +770,7 @@ namespace Telvovio.Isep.Server
                         typ260.AmnestieDatum = x.dat_amnestie;
                         typ260.AmnestieDatumSpecified = true;
                     }
-                    typ260.PocetJednotek = (short)x.pocet_jednotek;
+                    typ260.PocetJednotek = x.pocet_jednotek;
                     typ260.TypCasovehoUdaje = isepBase.getCasovyUdaj(x.typ_udj);
                     sankce.Item = typ260;
                 }

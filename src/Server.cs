@@ -553,7 +553,7 @@ namespace Telvovio.Isep.Server
 
 			// Returns only the message ID; a null response or OdpovedInfo causes
 			// NullReferenceException.
-			return (GString) (IsepZruseniPrestupku(param).OdpovedInfo.ZpravaID);
+			return IsepZruseniPrestupku(param).OdpovedInfo.ZpravaID;
 		}
 	}
 }
