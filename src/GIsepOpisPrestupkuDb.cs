@@ -24,9 +24,6 @@ namespace Telvovio.Isep.Server
         /// <param name="aifo"></param>
         public GIsepDataSetDataSet NaplnDataSet(OpisPrestupkuVystupType rs, GString aifo = null)
         {
-            // This instance is replaced by the result of the audit lookup below, so only the
-            // returned set carries rows.
-            GIsepDataSetDataSet dataSet = new GIsepDataSetDataSet();
             // The reply's message id is the first key part of every row written here. The summary
             // lookups later match rows on it.
             GString zpravaIsep = rs.OdpovedInfo.ZpravaID;
@@ -40,7 +37,7 @@ namespace Telvovio.Isep.Server
 
             // The audit detail for this message becomes the base data set. It must already contain
             // at least one Ispsreq row, because the PDF is written into row 0.
-            dataSet = new GIsepAudit().DetailIspsreq(zpravaIsep);
+            GIsepDataSetDataSet dataSet = new GIsepAudit().DetailIspsreq(zpravaIsep);
             // The stored PDF is replaced only when the reply carries one. A reply without a PDF
             // leaves the audit value as it was.
             if (rs.OpisPrestupkuPDF != null)
@@ -341,9 +338,7 @@ namespace Telvovio.Isep.Server
 
             // The summary runs only after every table has been filled, because it reads authority
             // and sanction rows for each qualification.
-            dataSet = DoplnitOpis(dataSet);
-
-            return dataSet;
+            return DoplnitOpis(dataSet);
         }
 
         /// <summary>

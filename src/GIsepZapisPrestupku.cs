@@ -54,7 +54,7 @@ namespace Telvovio.Isep.Server
                 throw new GNonFatalException(25600015, 25600016, new object[0]);
             }
             
-            IszrUlozMapaAifoType odpovedAIFO = new IszrUlozMapaAifoType()
+            IszrUlozMapaAifoType zadostAIFO = new IszrUlozMapaAifoType()
             {
                 MapaAifo = new MapaAifoType()
                 {
@@ -91,7 +91,6 @@ namespace Telvovio.Isep.Server
             };
 
             
-            IszrUlozMapaAifoType zadostAIFO = odpovedAIFO;
             // Stays GString.Null unless the register answers OK with a non-null reply and data
             // response; without a storage id the write stops before anything is sent.
             GString ulozkaId = GString.Null;
@@ -131,10 +130,7 @@ namespace Telvovio.Isep.Server
             isepCallLog.IxsEsu = ixsEsu;
             isepCallLog.Ixp = ixp;
             this.SetCallLogConfig(isepCallLog);
-            ZapisPrestupkuVystupType odpoved = new ZapisPrestupkuVystupType(); 
-            // The fresh object created just above is replaced by the service reply, so only the
-            // reply decides what is stored.
-            odpoved = ZapisPrestupku(osoba, ds);
+            ZapisPrestupkuVystupType odpoved = ZapisPrestupku(osoba, ds);
             if (odpoved != null)
             {
                 GIsepZapisPrestupkuDb dbUloz = new GIsepZapisPrestupkuDb();
@@ -182,8 +178,7 @@ namespace Telvovio.Isep.Server
             isepCallLog.IxsEsu = ixsEsu;
             isepCallLog.Ixp = ixp;
              this.SetCallLogConfig(isepCallLog);
-            ZapisPrestupkuVystupType odpoved = new ZapisPrestupkuVystupType();
-            odpoved = ZapisPrestupku(osoba, ds);
+            ZapisPrestupkuVystupType odpoved = ZapisPrestupku(osoba, ds);
             if (odpoved != null)
             {
                 GIsepZapisPrestupkuDb dbUloz = new GIsepZapisPrestupkuDb();
@@ -202,8 +197,6 @@ namespace Telvovio.Isep.Server
         [Obsolete("Použít přetížení s okresem a místem narození, kvůli zápisu cizince narozeného v ČR.")]
         public GString ZapisPrestupkuCizinec(GString jmeno, GString prijmeni, GDateTime datNarozeni, GInt32 statKod, GString statTxt, GString mistoNarTxt, GInt32 statNarKod, GString statNarTxt, GIsepDataSetDataSet ds, GString ixp, GString ixsEsu)         //ds... je dataset který plníme v logické vrstvě a potom ho ukládáme přes DB              
         {
-            GIsepBase isepBase = new GIsepBase();
-
             ISEPConfiguration isepConfig = this.GetConfig();
             if (isepConfig == null)
                 isepConfig = new GISEPConfigurationFactory().CreateISEPGINISConfiguration();
@@ -223,7 +216,6 @@ namespace Telvovio.Isep.Server
             isepCallLog.Ixp = ixp;
             isepCallLog.IxsEsu = ixsEsu;
             this.SetCallLogConfig(isepCallLog);
-            ZapisPrestupkuVystupType odpoved = new ZapisPrestupkuVystupType();
 
             OsobaISEPType osoba = new OsobaISEPType()
             {
@@ -246,7 +238,7 @@ namespace Telvovio.Isep.Server
             };
 
 
-            odpoved = ZapisPrestupku(osoba, ds);
+            ZapisPrestupkuVystupType odpoved = ZapisPrestupku(osoba, ds);
             
 
             if (odpoved != null)
@@ -267,8 +259,6 @@ namespace Telvovio.Isep.Server
         /// </summary>
         public GString ZapisPrestupkuCizinec(GString jmeno, GString prijmeni, GDateTime datNarozeni, GInt32 statKod, GString statTxt, GString mistoNarTxt, GInt32 statNarKod, GString statNarTxt, GInt32 okresNarKod, GString okresNarTxt, GInt32 mistoNarKod, GIsepDataSetDataSet ds, GString ixp, GString ixsEsu)         //ds... je dataset který plníme v logické vrstvě a potom ho ukládáme přes DB              
         {
-            GIsepBase isepBase = new GIsepBase();
-
             ISEPConfiguration isepConfig = this.GetConfig();
             if (isepConfig == null)
                 isepConfig = new GISEPConfigurationFactory().CreateISEPGINISConfiguration();
@@ -288,7 +278,6 @@ namespace Telvovio.Isep.Server
             isepCallLog.Ixp = ixp;
             isepCallLog.IxsEsu = ixsEsu;
             this.SetCallLogConfig(isepCallLog);
-            ZapisPrestupkuVystupType odpoved = new ZapisPrestupkuVystupType();
              
             MistoNarozeniType mistoNarozeni = new MistoNarozeniType();
             // State code 203 selects the domestic birthplace form with district and place codes;
@@ -320,7 +309,7 @@ namespace Telvovio.Isep.Server
             };
 
 
-            odpoved = ZapisPrestupku(osoba, ds);
+            ZapisPrestupkuVystupType odpoved = ZapisPrestupku(osoba, ds);
             if (odpoved != null)
             {
                 GIsepZapisPrestupkuDb dbUloz = new GIsepZapisPrestupkuDb();
@@ -339,8 +328,6 @@ namespace Telvovio.Isep.Server
         /// </summary>
         public GString ZapisPrestupkuCiziPravnickeOsoby(GString nazev, GString obec, GString ulice, GString cp, GString zip, GInt32 statKod, GIsepDataSetDataSet ds, GString ixp, GString ixsEsu)     
         {        
-            GIsepBase isepBase = new GIsepBase();
-
             ISEPConfiguration isepConfig = this.GetConfig();
             if (isepConfig == null)
                 isepConfig = new GISEPConfigurationFactory().CreateISEPGINISConfiguration();
@@ -360,7 +347,6 @@ namespace Telvovio.Isep.Server
             isepCallLog.Ixp = ixp;
             isepCallLog.IxsEsu = ixsEsu;
             this.SetCallLogConfig(isepCallLog);
-            ZapisPrestupkuVystupType odpoved = new ZapisPrestupkuVystupType();
 
             OsobaISEPType osoba = new OsobaISEPType()
             {
@@ -379,7 +365,7 @@ namespace Telvovio.Isep.Server
             };
 
 
-            odpoved = ZapisPrestupku(osoba, ds);
+            ZapisPrestupkuVystupType odpoved = ZapisPrestupku(osoba, ds);
                             
             if (odpoved != null)
             {
@@ -405,8 +391,6 @@ namespace Telvovio.Isep.Server
             if (isepCallLog == null)
                 isepCallLog = new ISEPCallLogInformation();
             this.SetCallLogConfig(isepCallLog);
-
-            ZapisPrestupkuVystupType vystup = new ZapisPrestupkuVystupType();
 
             #region vstup
            

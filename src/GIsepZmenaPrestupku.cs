@@ -36,8 +36,7 @@ namespace Telvovio.Isep.Server
             // prior setup.
             if (config == null)
             {
-                GISEPConfigurationFactory isepConfigFactory = new GISEPConfigurationFactory();
-                config = isepConfigFactory.CreateISEPGINISConfiguration();
+                config = new GISEPConfigurationFactory().CreateISEPGINISConfiguration();
             }
 
             bool ridici = false;
@@ -60,7 +59,7 @@ namespace Telvovio.Isep.Server
                 GIsepBase isepBase = new GIsepBase();
                 // The lookup uses the system and agenda from the population-register
                 // configuration, and the agenda was just copied over from the offence-register
-                // configuration, so lines 55 to 57 must run before this call.
+                // configuration, so those copies must run before this call.
                 aifo = isepBase.VratAifo(ixsEsu, iszrConfig.ISZR_ZadostInfoIszr.Ais, iszrConfig.ISZR_ZadostInfoIszr.Agenda);
 
                 // A missing identifier ends the whole change with a non-fatal exception before
@@ -86,10 +85,9 @@ namespace Telvovio.Isep.Server
                 dotaz.Zadost.IszrUlozMapaAifoData.DobaUlozeniDnu = "1";
                 dotaz.Zadost.IszrUlozMapaAifoData.SeznamPrijemcu = new PrijemceType[] {new PrijemceType() { Agenda = "A483", Ais = 7209, AisSpecified = true} };
 
-                IszrUlozMapaAifoType requestMapaAifo = dotaz;
                 GString ulozkaId = GString.Null;
                 //uprava dat tak aby odpovidala potrebne ISEP formatu
-                IszrUlozMapaAifoResponseType result = iszrUlozMapu.IszrUlozMapaAifo(requestMapaAifo);
+                IszrUlozMapaAifoResponseType result = iszrUlozMapu.IszrUlozMapaAifo(dotaz);
                 if (result.OdpovedInfo.Status.VysledekKod == VysledekKodType.OK)
                 {
                     if (result.IszrOdpoved != null && result.IszrOdpoved.IszrUlozMapaAifoDataResponse != null)
@@ -143,9 +141,7 @@ namespace Telvovio.Isep.Server
             SetCallLogConfig(callLogConfig);
             
             //vysledek z druhe ISEP sluzby
-            ZmenaPrestupkuVystupType result2 = new ZmenaPrestupkuVystupType();
-
-            result2 = ZmenaPrestupku(prestupekID, osoba, ds, duvodZmeny);
+            ZmenaPrestupkuVystupType result2 = ZmenaPrestupku(prestupekID, osoba, ds, duvodZmeny);
             if (result2 != null)
             {
                 GIsepZmenaPrestupkuDb zp = new GIsepZmenaPrestupkuDb();
@@ -181,13 +177,10 @@ namespace Telvovio.Isep.Server
         /// </summary>
         public GString ZmenaPrestupkuCizinec(GString jmeno, GString prijmeni, GDateTime datNarozeni, GInt32 statKod, GString statTxt, GString mistoNarTxt, GInt32 statNarKod, GString statNarTxt, GIsepDataSetDataSet ds, GString ixp, GString ixsEsu, GString prestupekID, DuvodZmenyType duvodZmeny)
         {
-            GIsepBase pom = new GIsepBase();
-
             ISEPConfiguration config = GetConfig();
             if (config == null)
             {
-                GISEPConfigurationFactory isepConfigFactory = new GISEPConfigurationFactory();
-                config = isepConfigFactory.CreateISEPGINISConfiguration();
+                config = new GISEPConfigurationFactory().CreateISEPGINISConfiguration();
             }
             // Same DEMO override as in the driver path; it has to happen before the shared
             // overload builds the request from the configuration.
@@ -208,13 +201,11 @@ namespace Telvovio.Isep.Server
             SetCallLogConfig(callLogConfig);
 
             //vytvorim potrebna pole
-            ZmenaPrestupkuVystupType result2 = new ZmenaPrestupkuVystupType();
-
             //cizi osoba
             OsobaISEPType osoba = new OsobaISEPType();
 
             osoba.Item = new OsobaISEPTypeOsoba() { Jmeno = jmeno, Prijmeni = prijmeni, DatumNarozeni = datNarozeni, Obcanstvi = new ObcanstviType() { StatKodCSU = statKod, StatTxt = statTxt }, MistoNarozeni = new MistoNarozeniType() { Item=new MistoNarozeniTypeMistoNarozeniSvet(){MistoTxt=mistoNarTxt,StatKod=statNarKod,StatTxt=statNarTxt} } };
-            result2 = ZmenaPrestupku(prestupekID, osoba, ds, duvodZmeny);
+            ZmenaPrestupkuVystupType result2 = ZmenaPrestupku(prestupekID, osoba, ds, duvodZmeny);
 
             if (result2 != null)
             {
@@ -248,7 +239,6 @@ namespace Telvovio.Isep.Server
             // identifiers.
             SetCallLogConfig(callLogConfig);
             //vytvorim potrebna pole
-            ZmenaPrestupkuVystupType result2 = new ZmenaPrestupkuVystupType();
             
 
             ZmenaPrestupkuVstupType rq = new ZmenaPrestupkuVstupType()

@@ -91,7 +91,6 @@ namespace Telvovio.Isep.Server
 				isepConfig.ISEP_PozadavekInfo.AgendovaRole = "CR43942";
 			}
 
-			var result = new OpisPrestupkuVystupType();
 			// The company is identified by its registration number alone.
 			var param = new OpisPrestupkuVstupType()
 				{
@@ -116,7 +115,7 @@ namespace Telvovio.Isep.Server
 
 			SetCallLogConfig(isepCallLogConfig);
 
-			result = IsepOpisPrestupku(param);
+			var result = IsepOpisPrestupku(param);
 
 			GIsepDataSetDataSet ds = null;
 
@@ -149,7 +148,6 @@ namespace Telvovio.Isep.Server
 				isepConfig.ISEP_PozadavekInfo.AgendovaRole = "CR43942";
 			}
 
-			var result = new OpisPrestupkuVystupType();
 			var sidlo = new SidloOsobyType()
 				{
 					SidloObec = obec,
@@ -190,7 +188,7 @@ namespace Telvovio.Isep.Server
 
 			SetCallLogConfig(isepCallLogConfig);
 
-			result = IsepOpisPrestupku(param);
+			var result = IsepOpisPrestupku(param);
 
 			GIsepDataSetDataSet ds = null;
 
@@ -295,7 +293,6 @@ namespace Telvovio.Isep.Server
 				isepConfig.ISEP_PozadavekInfo.AgendovaRole = "CR43942";
 			}
 
-			var result = new OpisPrestupkuVystupType();
 			var param = new OpisPrestupkuVstupType()
 			{
 				Osoba = new OsobaISEPType()
@@ -319,7 +316,7 @@ namespace Telvovio.Isep.Server
 
 			SetCallLogConfig(isepCallLogConfig);
 
-			result = IsepOpisPrestupku(param);
+			var result = IsepOpisPrestupku(param);
 
 			GIsepDataSetDataSet ds = null;
 
@@ -343,7 +340,6 @@ namespace Telvovio.Isep.Server
 		public GIsepDataSetDataSet OpisPrestupkuCizinec(GString jmeno, GString prijmeni, GDateTime datNarozeni,
 			GInt32 statKod, GString statTxt, GString mistoNarTxt, GInt32 statNarKod, GString statNarTxt, GString spZn, GString ixp, GBoolean vydejPdf)
 		{
-			var isepBase = new GIsepBase();
 			var isepConfig = GetConfig();
 			if (isepConfig == null)
 				isepConfig = new GISEPConfigurationFactory().CreateISEPGINISConfiguration();
@@ -357,7 +353,6 @@ namespace Telvovio.Isep.Server
 				isepConfig.ISEP_PozadavekInfo.AgendovaRole = "CR43942";
 			}
 
-			var result = new OpisPrestupkuVystupType();
 			var param = new OpisPrestupkuVstupType()
 			{
 				Osoba = new OsobaISEPType()
@@ -399,7 +394,7 @@ namespace Telvovio.Isep.Server
 
 			SetCallLogConfig(isepCallLogConfig);
 
-			result = IsepOpisPrestupku(param);
+			var result = IsepOpisPrestupku(param);
 
 			GIsepDataSetDataSet ds = null;
 
@@ -419,7 +414,6 @@ namespace Telvovio.Isep.Server
 			GInt32 statKod, GString statTxt, GString mistoNarTxt, GInt32 statNarKod, GString statNarTxt,
 			GInt32 okresNarKod, GString okresNarTxt, GInt32 mistoNarKod, GString spZn, GString ixp, GBoolean vydejPdf)
 		{
-			var isepBase = new GIsepBase();
 			var isepConfig = GetConfig();
 			if (isepConfig == null)
 				isepConfig = new GISEPConfigurationFactory().CreateISEPGINISConfiguration();
@@ -433,7 +427,6 @@ namespace Telvovio.Isep.Server
 				isepConfig.ISEP_PozadavekInfo.AgendovaRole = "CR43942";
 			}
 
-			var result = new OpisPrestupkuVystupType();
 			var mistoNarozeni = new MistoNarozeniType();
 
 			// Code 203 selects the domestic birthplace form with district and place codes; any
@@ -476,7 +469,7 @@ namespace Telvovio.Isep.Server
 
 			SetCallLogConfig(isepCallLogConfig);
 
-			result = IsepOpisPrestupku(param);
+			var result = IsepOpisPrestupku(param);
 
 			GIsepDataSetDataSet ds = null;
 
@@ -544,7 +537,6 @@ namespace Telvovio.Isep.Server
 
 			SetCallLogConfig(isepCallLogConfig);
 
-			var result = new ZruseniPrestupkuVystupType();
 			var param = new ZruseniPrestupkuVstupType();
 
 			param.PrestupekID = prestupekID;

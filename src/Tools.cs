@@ -135,7 +135,6 @@ namespace Telvovio.Isep.Server
                 //mame retezec (array) typu String, je v nem SOAP dotaz bez kompletu SOAP hlavicek, je tam pouze <Obsah> obalujici XML dokument
                 //nyni tuto "Obsah" akorat vlozime do sablony soap obalky a cele to predame do metody
 
-                string outValue = null;
                 using (StringWriter textWriter = new StringWriter())
                 {
                     // The envelope gets its own declaration without an encoding attribute,
@@ -150,17 +149,14 @@ namespace Telvovio.Isep.Server
                     for (int cnt = 1; cnt < output.Count; cnt++)
                     {
                         //prochazime cely output radek po radku, radek 0 s XML deklaraci vynechame
-                        string outputLine = output[cnt];
-                        textWriter.WriteLine(outputLine);
+                        textWriter.WriteLine(output[cnt]);
                     }
                     textWriter.WriteLine("</soapenv:Body>");
                     textWriter.WriteLine("</soapenv:Envelope>");
                     textWriter.Flush();
 
-                    outValue = textWriter.ToString();
-
+                    return textWriter.ToString();
                 }
-                return outValue;
             }
             catch (Exception e)
             {
@@ -175,7 +171,6 @@ namespace Telvovio.Isep.Server
         /// <returns></returns>
         public static XmlSerializer GetXmlSerializer(Type soapXmlType)
         {
-            XmlSerializer output = null;
             // The lock makes the check-then-add on the shared dictionary atomic, so each type gets
             // exactly one serializer. Building an XmlSerializer(Type) generates code, which is why
             // it is cached per type.
@@ -185,9 +180,8 @@ namespace Telvovio.Isep.Server
                 {
                     _XmlSerializers.Add(soapXmlType, new XmlSerializer(soapXmlType));
                 }
-                output = _XmlSerializers[soapXmlType];
+                return _XmlSerializers[soapXmlType];
             }
-            return output;
         }
 
         /// <summary>
@@ -237,8 +231,7 @@ namespace Telvovio.Isep.Server
             {
                 // The reply is cut to 100 characters for the error message. For example, a
                 // 250-character reply gives its first 100 characters plus a note of 150 more.
-                string partialMessage = GetPartialMessage(responseXML);
-                throw new GException(25600022, 25600025, e, partialMessage);
+                throw new GException(25600022, 25600025, e, GetPartialMessage(responseXML));
             }
         }
 
