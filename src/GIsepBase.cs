@@ -563,7 +563,7 @@ namespace Telvovio.Isep.Server
 		}
 		#endregion
 
-		#region Blok H: vyhledej existující záznam
+		#region Vyhledej existující záznam
 
 		#region Seznam
 		/// <summary>

@@ -22,7 +22,7 @@ namespace Telvovio.Isep.Tests
         }
 
         [Fact]
-        public void Job1_ExtractStoresThePersonsOffencesWithSummaryAndPdf()
+        public void ExtractStoresThePersonsOffencesWithSummaryAndPdf()
         {
             _Host.Use();
             String ixsEsu = _Host.NewEntity();
@@ -70,7 +70,7 @@ namespace Telvovio.Isep.Tests
         }
 
         [Fact]
-        public void Job2_RecordSendsTheOffenceAndStoresItUnderTheReplysMessage()
+        public void RecordSendsTheOffenceAndStoresItUnderTheReplysMessage()
         {
             _Host.Use();
             String ixsEsu = _Host.NewEntity();
@@ -102,7 +102,7 @@ namespace Telvovio.Isep.Tests
         }
 
         [Fact]
-        public void Job3_ChangeReplacesTheRecordedOffence()
+        public void ChangeReplacesTheRecordedOffence()
         {
             _Host.Use();
             String ixsEsu = _Host.NewEntity();
@@ -130,7 +130,7 @@ namespace Telvovio.Isep.Tests
         }
 
         [Fact]
-        public void Job4_CancelRemovesTheOffenceFromTheRegister()
+        public void CancelRemovesTheOffenceFromTheRegister()
         {
             _Host.Use();
             String ixsEsu = _Host.NewEntity();
@@ -142,7 +142,7 @@ namespace Telvovio.Isep.Tests
         }
 
         [Fact]
-        public void Job5_BlockStateHidesTheOffenceFromTheExtract()
+        public void BlockStateHidesTheOffenceFromTheExtract()
         {
             _Host.Use();
             String ixsEsu = _Host.NewEntity();
@@ -160,7 +160,7 @@ namespace Telvovio.Isep.Tests
         }
 
         [Fact]
-        public void Job6_PendingListHoldsWritesWithoutReply()
+        public void PendingListHoldsWritesWithoutReply()
         {
             _Host.Use();
             String ixp = "IXP" + Guid.NewGuid().ToString("N").Substring(0, 8);
@@ -176,7 +176,7 @@ namespace Telvovio.Isep.Tests
         }
 
         [Fact]
-        public void Job7_DetailGivesTheStoredRequestWithItsRows()
+        public void DetailGivesTheStoredRequestWithItsRows()
         {
             _Host.Use();
             GString zprava = _Host.Zapis(_Host.NewEntity());
@@ -193,7 +193,7 @@ namespace Telvovio.Isep.Tests
         }
 
         [Fact]
-        public void Job8_CodeListsReadFromTheDatabase()
+        public void CodeListsReadFromTheDatabase()
         {
             _Host.Use();
             Assert.Equal(6, ((IGIspcduv)new GIspcduv()).GetData().Count);
@@ -210,7 +210,7 @@ namespace Telvovio.Isep.Tests
         }
 
         [Fact]
-        public void Job9_ConfigurationComesFromDatabaseParameters()
+        public void ConfigurationComesFromDatabaseParameters()
         {
             _Host.Use();
             try
@@ -246,7 +246,7 @@ namespace Telvovio.Isep.Tests
         }
 
         [Fact]
-        public void Job10_AuditRowPerRequestUpdatedByTheReplyAndXmlFiles()
+        public void AuditRowPerRequestUpdatedByTheReplyAndXmlFiles()
         {
             _Host.Use();
             String folder = Path.Combine(Path.GetTempPath(), "isep-log-" + Guid.NewGuid().ToString("N"));
